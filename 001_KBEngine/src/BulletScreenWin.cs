@@ -1,0 +1,165 @@
+using DG.Tweening;
+using KBEngine;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BulletScreenWin : WinMonoBase
+{
+    private UI.Controller.ControllerBase controller;
+    private BulletScreenWinController ctrl;
+    private Transform root;
+    private Button closeBtn;
+    private ButtonListener mask;
+    private string wName = WName.BulletScreenWin;
+
+    private Avatar avatar;
+
+    private GameObject cellTemp;
+    private GameObject poolRoot;
+    private GameObject runRoot;
+    public GameObject container;
+    private List<GameObject> cellPools = new List<GameObject>();
+
+    private List<TALK_INFO> talkLeftList = new List<TALK_INFO>();
+    public BulletScreenWin(string sname) : base(sname)
+    {
+    }
+    private void CloseWin(GameObject go, int i, string s)
+    {
+        UI.Controller.UIManager.DestroyWin(this.wName, false);
+    }
+    public GameObject GetAvaliableCell()
+    {
+        for (int i = 0; i < cellPools.Count; i++)
+        {
+            if (!cellPools[i].activeSelf)
+            {
+                return cellPools[i];
+            }
+        }
+        return null;
+    }
+    public void MoveBullet(GameObject go)
+    {
+        int ran = UnityEngine.Random.Range(0, 12);
+        int pos = 305 - 45 * ran;
+        go.transform.localPosition = new Vector3(685f, (float)pos, 0f);
+        Tween tw = go.transform.DOLocalMoveX(-686f - 100f, 15f, false);
+        tw.SetEase(Ease.Linear);
+        tw.onComplete = delegate ()
+        {
+            OnBulletMoveComplete(go);
+        };
+    }
+    public void OnBulletMoveComplete(GameObject go)
+    {
+        go.SetActive(false);
+        this.CheckIsTalkLeft();
+    }
+    public void CheckIsTalkLeft()
+    {
+        if (this.talkLeftList.Count > 0)
+        {
+            this.talkLeftList = Enumerable.ToList<TALK_INFO>(Enumerable.OrderBy<TALK_INFO, uint>(this.talkLeftList, (TALK_INFO info) => info.time));
+            TALK_INFO tALK_INFO = this.talkLeftList[0];
+            this.talkLeftList.Remove(tALK_INFO);
+            this.SendBullet(tALK_INFO);
+        }
+    }
+    public void SendBullet(TALK_INFO content)
+    {
+        string content2 = content.name + "(lv" + content.lv + "):" + content.content;
+        GameObject avaliableCell = this.GetAvaliableCell();
+        if (avaliableCell != null)
+        {
+            avaliableCell.gameObject.SetActive(true);
+            Text component = avaliableCell.transform.Find("bg/Text").GetComponent<Text>();
+            component.text = content2;
+            int num = Helper.CalculateLengthOfText(content2, component);
+            Helper.SetRectTransformSize(avaliableCell.transform.Find("bg").GetComponent<RectTransform>(), new Vector2((float)(num + 70), 31f));
+            Debug.LogError("len == " + num);
+            this.MoveBullet(avaliableCell);
+        }
+        else
+        {
+            this.talkLeftList.Add(content);
+        }
+    }
+    private void AutoBind()
+    {
+        this.container = this.root.Find("Container").gameObject;
+        this.cellTemp = this.root.Find("Container/Cell").gameObject;
+        this.poolRoot = this.root.Find("Container/Pool").gameObject;
+        this.runRoot = this.root.Find("Container/Running").gameObject;
+        for (int i = 0; i < 30; i++)
+        {
+            GameObject gameObject = global::UnityEngine.Object.Instantiate<GameObject>(this.cellTemp);
+            gameObject.transform.name = "Cell" + i;
+            gameObject.transform.SetParent(this.poolRoot.transform);
+            gameObject.transform.localPosition = new Vector3(999f, 999f, 0f);
+            gameObject.transform.localScale = Vector3.one;
+            gameObject.gameObject.SetActive(false);
+            this.cellPools.Add(gameObject);
+        }
+    }
+    //事件
+    public void onVersionNotMatch(string v1, string v2)
+    {
+        Helper.ShowMessageBox("", "版本过低，请到官网下载最新包.", null, null, null, null);
+    }
+
+    public void SwitchBulletScreenOnOff(bool ison)
+    {
+        this.container.gameObject.SetActive(ison);
+    }
+
+    public void onDisconnected()
+    {
+        Helper.ShowMessageBox("", "网络不稳定，已断开连接.", null, null, null, null);
+    }
+
+    private void InstallEvent()
+    {
+        KBEngine.Event.registerOut("onDisconnected", this, "onDisconnected");
+        KBEngine.Event.registerOut("onVersionNotMatch", this, "onVersionNotMatch");
+
+        KBEngine.Event.registerOut("SendBulletScreen", this, "SendBullet");
+    }
+    private void UnInstallEvent()
+    {
+        KBEngine.Event.deregisterOut("onDisconnected", this, "onDisconnected");
+        KBEngine.Event.deregisterOut("onVersionNotMatch", this, "onVersionNotMatch");
+
+        KBEngine.Event.deregisterOut("SendBulletScreen", this, "SendBullet");
+    }
+
+    private void InitSetting()
+    {
+        this.controller = UI.Controller.UIManager.GetWinController(WName.BulletScreenWin);
+        this.ctrl = (BulletScreenWinController)this.controller;
+        this.ctrl.win = this;
+        this.root = this.controller.winObject.transform;
+        this.avatar = (Avatar)KBEngineApp.app.player();
+    }
+    public override void Start()
+    {
+        this.InitSetting();
+        this.AutoBind();
+        this.InstallEvent();
+    }
+    public override void OnDestroy()
+    {
+        this.UnInstallEvent();
+    }
+    public override void OnEnable()
+    {
+        
+    }
+    public override void OnDisable()
+    {
+
+    }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using System.Collections.Concurrent;
+
+public class DonateWinController : WinController
+{
+	public DonateWinController (string uiName) : base (uiName)
+	{
+	}
+}
