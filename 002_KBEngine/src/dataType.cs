@@ -27,6 +27,13 @@ namespace KBEngine
         public List<AVATAR_INFOS> values = new List<AVATAR_INFOS>();
     };
 	
+	public class FISH_DATA
+    {
+        public ushort	fishid = ushort.MinValue;
+        public uint	uuid = uint.MinValue;
+        public uint	livetime = uint.MinValue;
+	};
+	
 	public class FISH_DATA_LIST
     {
         public List<FISH_DATA> values = new List<FISH_DATA>();
@@ -49,6 +56,12 @@ namespace KBEngine
     {
         public List<RANKDATA> values = new List<RANKDATA>();
     };
+	
+	public class PROVINCEDATA
+    {
+        public byte	idx = byte.MinValue;
+        public ulong	coin = ulong.MinValue;
+	};
 	
 	public class PROVINCEDATA_LIST
     {
