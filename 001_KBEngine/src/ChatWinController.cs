@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Linq;
 using System.Collections.Concurrent;
-using System.Diagnostics;
 
 public class ChatWinController : WinController
 {

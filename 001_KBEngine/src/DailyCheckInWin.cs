@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Linq;
-using System.Diagnostics;
 using DG;
 using DG.Tweening;
 using SLua;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Concurrent;
-using System.Diagnostics;
 
 public class DailyCheckInWinController : WinController
 {

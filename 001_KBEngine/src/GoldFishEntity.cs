@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core;
 using DG.Tweening;
 using LitJson;
 using Utils;
-using WorldManage;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -4,17 +4,9 @@ using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Proto;
-using Proto.Item;
-using Common;
-using Role;
-using FishTable;
 using LitJson;
 using UI.Controller;
 
-using Resource;
-using PetTable;
-using ShopTable;
 public static class Helper
 {
     /// <summary>

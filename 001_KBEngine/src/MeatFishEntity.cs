@@ -4,10 +4,8 @@ using System.Linq;
 using DG.Tweening;
 using LitJson;
 using Utils;
-using WorldManage;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using Core;
 
 /// <summary>
 /// Predator fish that, when below 60% health, hunts other fish in the pool and regains health by
