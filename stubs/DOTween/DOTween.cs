@@ -35,7 +35,7 @@ namespace DG.Tweening
         {
             if (cb == null || !active) return;
             try { cb(); }
-            catch (Exception e) { Debug.LogError("DOTween callback error: " + e); active = false; }
+            catch (Exception e) { TweenManager.Log(e); active = false; }
         }
 
         internal void Update(float dt)
@@ -153,9 +153,16 @@ namespace DG.Tweening
             {
                 if (!t.active || t.nested) continue;
                 try { t.Update(dt); }
-                catch (Exception e) { Debug.LogError("DOTween error: " + e); t.active = false; }
+                catch (Exception e) { Log(e); t.active = false; }
             }
             tweens.RemoveAll(t => !t.active || t.nested);
+        }
+
+        // Logged and kept in Engine.Exceptions, like the exceptions the engine's own loop catches.
+        internal static void Log(Exception e)
+        {
+            Engine.Exceptions.Add(e);
+            Debug.LogError("DOTween: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         }
     }
 
@@ -191,7 +198,7 @@ namespace DG.Tweening
         static Vector3 Lerp(Vector3 a, Vector3 b, float t, bool snapping)
         {
             var v = a + (b - a) * t;
-            return snapping ? new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z)) : v;
+            return snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
         }
 
         static Tweener Move(Transform tr, float duration, bool snapping, Func<Vector3, Vector3> end) =>
