@@ -13,7 +13,8 @@
 //       with the codecs EntityDef lists (KBEngineApp.encodeClientCall) and feeds onRemoteMethodCall.
 // Events: fireIn dispatches at once (in-events go to the app); fireOut queues, and
 // Event.processOutEvents (KBEMain.Update) delivers them on the main thread. Handlers are found by
-// method name (public or not) on the registered object and called with the fired args.
+// method name (public or not) on the registered object and called with the fired args; a handler's
+// exception goes to Engine.Exceptions and the log, and the other handlers still run.
 namespace KBEngine
 {
 	using System;
@@ -192,9 +193,11 @@ namespace KBEngine
 				{
 					p.method.Invoke(p.obj, args);
 				}
-				catch (Exception e)
+				catch (TargetInvocationException e)
 				{
-					UnityEngine.Debug.LogError("Event::fire(" + eventname + "): " + (e.InnerException ?? e));
+					// Logged and kept, as the frame loop does with a throwing Update; the other handlers still run.
+					Engine.Exceptions.Add(e.InnerException);
+					UnityEngine.Debug.LogError("Event::fire(" + eventname + "): " + e.InnerException);
 				}
 			}
 		}
