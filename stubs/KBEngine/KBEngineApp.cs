@@ -15,6 +15,7 @@
 // Event.processOutEvents (KBEMain.Update) delivers them on the main thread. Handlers are found by
 // method name (public or not) on the registered object and called with the fired args; a handler's
 // exception goes to Engine.Exceptions and the log, and the other handlers still run.
+// There is no connection, so the app never fires onDisconnected/onVersionNotMatch; a server may.
 namespace KBEngine
 {
 	using System;
