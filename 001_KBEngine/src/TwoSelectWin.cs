@@ -97,7 +97,7 @@ public class TwoSelectWin : WinMonoBase
 		ctrl = (TwoSelectWinController)controller;
 		//获取窗口的根节点Transform
 		root = controller.winObject.transform;
-        avatar = (Avatar)KBEngine.KBEngineApp.app.player();
+        avatar = KBEngine.KBEngineApp.app.player() as Avatar;
 	}
 
 	/// <summary>
