@@ -35,6 +35,7 @@ public class StartSceneSetting : MonoBehaviour{
             Singleton.transform.position = Vector3.zero;
         }
         DontDestroyOnLoad(Singleton);
+        UMengMgr.Instance().Init();
 
         GameObject Sounds = GameObject.Find("Sounds");
         if (Sounds == null)
