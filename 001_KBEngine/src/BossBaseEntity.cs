@@ -44,6 +44,7 @@ public class BossBaseEntity : BaseMono {
     public void BeEatByHpAmount(int damage) {
         curHealth.Num -= damage;
         if (curHealth.Num <= 0) {
+            isBeEat = true;
             world.bossEntityPool.Remove(this);
             ClearRunningTw();
             ClearRunningRepeatTimerTw();

@@ -124,6 +124,7 @@ public class CoinEntity : BaseMono
 
     public void CoinFlyToBar() {
         ClearRunningTw();
+        isBePicked = true;
 
         BgmMgr.Instance().PlayPickupSounds();
 

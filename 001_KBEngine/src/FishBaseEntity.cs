@@ -134,6 +134,7 @@ public class FishBaseEntity : BaseMono
 
     public void BeRemove()
     {
+        isBeEat = true;
         world.fishEntityPool.Remove(this);
         ClearRunningTw();
         ClearRunningRepeatTimerTw();
@@ -145,6 +146,7 @@ public class FishBaseEntity : BaseMono
 
     public void BeEat()
     {
+        isBeEat = true;
         Utils.Singleton<BgmMgr>.Instance().PlayEatSounds();
         ((Avatar)KBEngine.KBEngineApp.app.player()).baseEntityCall.CS_removeFish(uuid);
         world.fishEntityPool.Remove(this);

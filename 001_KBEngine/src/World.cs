@@ -444,9 +444,9 @@ public class World : MonoBehaviour
                     break;
                 }
                 
+                ChangeSingleFoodData(foodEntityPool[i],curUseFood);
                 if (avatar.myCoin.Num > (ulong)foodEntityPool[i].costMoney.Num)
                 {
-                    ChangeSingleFoodData(foodEntityPool[i],curUseFood);
                     foodEntityPool[i].isBeEat = false;
                     foodEntityPool[i].isCanUse = false;
                     foodEntityPool[i].gameObject.SetActive(true);
@@ -493,9 +493,9 @@ public class World : MonoBehaviour
                     break;
                 }
 
+                ChangeSingleFoodData(foodEntityPool[i], idx);
                 if (avatar.myCoin.Num > (ulong) foodEntityPool[i].costMoney.Num)
                 {
-                    ChangeSingleFoodData(foodEntityPool[i], idx);
                     foodEntityPool[i].isBeEat = false;
                     foodEntityPool[i].isCanUse = false;
                     foodEntityPool[i].gameObject.SetActive(true);
