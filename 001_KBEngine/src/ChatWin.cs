@@ -1,4 +1,5 @@
 using UnityEngine;
+using UI.Controller;
 using UnityEngine.UI;
 using System;
 using System.Linq;

@@ -51,7 +51,7 @@ public class FoodSelectWin : WinMonoBase
         {
             if (avatar == null)
             {
-                avatar = KBEngineApp.app.player();
+                avatar = (Avatar)KBEngineApp.app.player();
             }
             if (!avatar.foodUnlockStr.Contains((i + 1).ToString()))
             {
@@ -143,7 +143,7 @@ public class FoodSelectWin : WinMonoBase
         ctrl.win = this;
         root = controller.winObject.transform;
 
-        avatar = KBEngineApp.app.player();
+        avatar = (Avatar)KBEngineApp.app.player();
 
     }
     public override void Start()

@@ -271,7 +271,7 @@ public class MachineWin : WinMonoBase
         ctrl = (MachineWinController)controller;
         root = controller.winObject.transform;
 
-        avatar = KBEngineApp.app.player();
+        avatar = (Avatar)KBEngineApp.app.player();
     }
     public override void Start()
     {
