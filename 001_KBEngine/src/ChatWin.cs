@@ -3,7 +3,6 @@ using UI.Controller;
 using UnityEngine.UI;
 using System;
 using System.Linq;
-using System.Diagnostics;
 using DG;
 using DG.Tweening;
 using SLua;
