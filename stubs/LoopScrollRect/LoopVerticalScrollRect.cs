@@ -35,7 +35,7 @@ public class LoopVerticalScrollRect : MonoBehaviour
             return;
         }
         GameObject template = content.GetChild(0).gameObject;
-        int first = Mathf.Max(0, totalCount - shownCount);
+        int first = System.Math.Max(0, totalCount - shownCount);
         int count = totalCount - first;
         while (rows.Count < count)
         {
