@@ -21,6 +21,10 @@ public class BgmMgr : Singleton<BgmMgr>
         InitLocalData();
     }
 
+    /// <summary>
+    /// Reads the saved switches; the HUD calls it once the world exists, so the tank's auto-feed
+    /// and auto-pick follow what MachineWin last set.
+    /// </summary>
     public void InitLocalData()
     {
         bgmOn = PlayerPrefs.GetInt("FishTank_BgMusicOn", 1) == 1;
@@ -28,6 +32,11 @@ public class BgmMgr : Singleton<BgmMgr>
         if (!bgmOn)
         {
             bgSource.Stop();
+        }
+        if (World.instance != null)
+        {
+            World.instance.isAutoFeed = GetAutoFeedOnOff();
+            World.instance.isAutoPick = GetAutoPickUpOnOff();
         }
     }
 
@@ -80,6 +89,7 @@ public class BgmMgr : Singleton<BgmMgr>
     public void SetBulletOnOff(bool isOn)
     {
         PlayerPrefs.SetInt("FishTank_BulletOn", isOn ? 1 : 0);
+        Helper.SwitchBulletOnOff(isOn);
     }
 
     public bool GetAutoFeedOnOff()
