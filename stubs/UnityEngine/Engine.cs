@@ -39,7 +39,11 @@ namespace UnityEngine
         /// <summary>An empty scene at time 0, a fresh random seed, PlayerPrefs read again from the data folder.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) go.destroyed = true;
+            foreach (GameObject go in objects.ToArray())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); updaters.Clear();
             pendingDestroy.Clear(); Exceptions.Clear();
             Time.time = 0; Time.frameCount = 0; Time.timeScale = 1;

@@ -7,53 +7,26 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs 1-3: the first scene, registration and the HUD, played through the start program's scene and the server stand-in.</summary>
-public class StartTests : IDisposable
+public class StartTests
 {
-    const string Register = "UIRoot/RegisterWin/Container/";
-    const string Hud = "UIRoot/MainWin/Container/";
-
-    // Engine.Reset leaves the components of the objects it drops comparing non-null, so the Singleton<T>
-    // instances StartSceneSetting made (UMengMgr, BgmMgr, ...) would outlive the scene into the next test.
-    public void Dispose() { UnityEngine.Object.DestroyImmediate(GameObject.Find("Singleton")); }
-
-    static Server Start()
-    {
-        Server server = FirstScene.Build();
-        Engine.Run(1);
-        return server;
-    }
-
-    /// <summary>Engine.Reset over the same data folder, then the scene again.</summary>
-    static Server StartAgain()
-    {
-        Engine.Reset();
-        return Start();
-    }
-
-    static void RegisterAs(string name, int province)
-    {
-        Engine.Type(Register + "name", name);
-        Engine.Select(Register + "Dropdown", province);
-        Engine.Click(Register + "btn");
-        Engine.Run(0.5f);
-    }
+        const string Hud = "UIRoot/MainWin/Container/";
 
     [Fact]
     public void StartOpensTheFirstWindowsAndLogsInWithTheDeviceAccountUnlessOneIsSaved()
     {
         TestScene.NewDataFolder();
-        Server server = Start();
+        Server server = TestScene.Start();
         Assert.NotNull(GameObject.Find("UIRoot/UIMaskWin"));
         Assert.NotNull(GameObject.Find("UIRoot/BulletScreenWin"));
         Assert.NotNull(GameObject.Find("UIRoot/MainWin"));
         Assert.IsType<Account>(KBEngineApp.app.player());
-        RegisterAs("Nemo", 0);
+        TestScene.RegisterAs("Nemo", 0);
         Assert.Equal(ADSDK.Instance().GetSystemAccount(), server.state.players.Single().account);
 
         Engine.Reset();
         PlayerPrefs.SetString("tmpAccount", "saved");
-        server = Start();
-        RegisterAs("Dory", 0);
+        server = TestScene.Start();
+        TestScene.RegisterAs("Dory", 0);
         Assert.Equal(new[] { ADSDK.Instance().GetSystemAccount(), "saved" }, server.state.players.Select(p => p.account));
         Assert.Empty(Engine.Exceptions);
     }
@@ -62,25 +35,25 @@ public class StartTests : IDisposable
     public void NewAccountRegistersANameAndProvinceOnceAndTheSecondStartSkipsIt()
     {
         TestScene.NewDataFolder();
-        Server server = Start();
+        Server server = TestScene.Start();
         Assert.NotNull(GameObject.Find("UIRoot/RegisterWin"));
 
-        RegisterAs("", 2);
+        TestScene.RegisterAs("", 2);
         Assert.NotNull(GameObject.Find("UIRoot/RegisterWin"));
         Assert.Empty(server.state.players);
 
-        RegisterAs("ABCDEFGHIJK", 2);
+        TestScene.RegisterAs("ABCDEFGHIJK", 2);
         Assert.Equal("名字过长，请重新输入.", GameObject.Find("UIRoot/TwoSelectWin/Container/panelbg/Content").GetComponent<Text>().text);
         Engine.Click("UIRoot/TwoSelectWin/Container/panelbg/getbtn");
         Assert.Null(GameObject.Find("UIRoot/TwoSelectWin"));
         Assert.Empty(server.state.players);
 
-        RegisterAs("ABCDEFGHIJ", 2);
+        TestScene.RegisterAs("ABCDEFGHIJ", 2);
         Assert.Null(GameObject.Find("UIRoot/RegisterWin"));
         Assert.Equal("ABCDEFGHIJ", ((Avatar)KBEngineApp.app.player()).myName);
         Assert.Equal(3u, server.state.players.Single().province);
 
-        StartAgain();
+        TestScene.StartAgain();
         Assert.Null(GameObject.Find("UIRoot/RegisterWin"));
         Assert.Equal("ABCDEFGHIJ", ((Avatar)KBEngineApp.app.player()).myName);
         Assert.Empty(Engine.Exceptions);
@@ -90,8 +63,8 @@ public class StartTests : IDisposable
     public void HudShowsThePlayersServerDataAndTheRankAndChatSwitches()
     {
         TestScene.NewDataFolder();
-        Server server = Start();
-        RegisterAs("Nemo", 0);
+        Server server = TestScene.Start();
+        TestScene.RegisterAs("Nemo", 0);
         Player me = server.state.players.Single();
         Assert.Equal(me.coin.ToString(), GameObject.Find(Hud + "playerinfobg/coinvalue").GetComponent<Text>().text);
         Assert.Equal(me.dimond.ToString(), GameObject.Find(Hud + "playerinfobg/dimondvalue").GetComponent<Text>().text);
@@ -104,7 +77,7 @@ public class StartTests : IDisposable
         Assert.NotNull(GameObject.Find(Hud + "bogbg/darkbg/btn5"));
         Assert.Null(GameObject.Find(Hud + "bogbg/darkbg/btn7"));
         server.OpenClose(2);
-        StartAgain();
+        TestScene.StartAgain();
         Assert.Null(GameObject.Find(Hud + "bogbg/darkbg/btn5"));
         Assert.Null(GameObject.Find(Hud + "bogbg/darkbg/btn7"));
         Assert.Empty(Engine.Exceptions);
