@@ -275,7 +275,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+                    if (f.IsInitOnly) continue;
                     Type ft = f.FieldType;
                     object v = f.GetValue(src);
                     if (ft.IsValueType || ft == typeof(string) || ft == typeof(AnimationCurve)) f.SetValue(dst, v);
