@@ -9,7 +9,7 @@ public class FishShopWinController : WinController
 
 	public void SC_UnlockFishUpdate(string arg1)
 	{
-		if (win != null) {
+		if (win != null && winObject != null) {
 			win.UpdateWin ();
 		}
 	}

@@ -13,7 +13,7 @@ public class FoodSelectWinController : WinController
     }
     public void SC_UnlockFoodUpdate(string arg1)
     {
-        if (win != null)
+        if (win != null && winObject != null)
             win.UpdateGrid();
     }
 }

@@ -10,12 +10,12 @@ public class PetShopWinController : WinController
 
     }
     /// <summary>
-    /// Called on the server's unlock reply; win is null until the window has bound itself, and then
-    /// the call is skipped.
+    /// Called on the server's unlock reply; the call is skipped until the window has bound itself and
+    /// after it is closed.
     /// </summary>
     public void SC_UnlockPetUpdate(string arg1)
     {
-        if (win != null)
+        if (win != null && winObject != null)
         {
             win.UpdateWin();
         }

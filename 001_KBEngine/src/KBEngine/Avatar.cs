@@ -106,6 +106,10 @@ namespace KBEngine
             {
                 fishShopController.SC_UnlockFishUpdate(arg1);
             }
+            if (petShopController != null)
+            {
+                petShopController.SC_UnlockPetUpdate(arg1);
+            }
             Debug.LogError("SC_UnlockPetUpdate == " + arg1);
         }
         public override void SC_sendMyRank(ushort arg1, ushort arg2, ushort arg3) 
