@@ -518,7 +518,7 @@ public class MainWin : WinMonoBase
 
     public void OnClickPetSelectBtn(GameObject go, int i, string s)
     {
-        UIManager.CreateWin("FishSelectWin", false);
+        UIManager.CreateWin("PetSelectWin", false);
     }
 
     public void OnClickFishShopBtn(GameObject go, int i, string s)
