@@ -90,6 +90,7 @@ public class BulletScreenWin : WinMonoBase
     private void AutoBind()
     {
         this.container = this.root.Find("Container").gameObject;
+        this.container.SetActive(PlayerPrefs.GetInt("FishTank_BulletOn", 1) == 1);
         this.cellTemp = this.root.Find("Container/Cell").gameObject;
         this.poolRoot = this.root.Find("Container/Pool").gameObject;
         this.runRoot = this.root.Find("Container/Running").gameObject;
