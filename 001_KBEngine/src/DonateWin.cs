@@ -42,7 +42,7 @@ public class DonateWin : WinMonoBase
 			Helper.ShowMessageBox ("", "未填写金币数量");
 			return;
 		}
-		if (int.Parse (coinInput.text) < 0) {
+		if (!ulong.TryParse (coinInput.text, out _)) {
 			Helper.ShowMessageBox ("", "金币数量填写不正确");
 			return;
 		}
@@ -59,7 +59,7 @@ public class DonateWin : WinMonoBase
 			Helper.ShowMessageBox ("", "未填写钻石数量");
 			return;
 		}
-		if (int.Parse (dimondInput.text) < 0) {
+		if (!ulong.TryParse (dimondInput.text, out _)) {
 			Helper.ShowMessageBox ("", "钻石数量填写不正确");
 			return;
 		}
