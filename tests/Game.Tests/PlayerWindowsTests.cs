@@ -5,6 +5,7 @@ using KBEngine;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 /// <summary>Jobs 23-27: the fish manager, the machines, the player's info, head and name, and the settings, played from MainWin against the server stand-in.</summary>
 public class PlayerWindowsTests : IDisposable
@@ -17,9 +18,6 @@ public class PlayerWindowsTests : IDisposable
     // Nothing that the frame loop or the server's calls caught and logged.
     public void Dispose() { Assert.Empty(Engine.Exceptions.Select(e => e.Message)); }
 
-    static string Text(string path) { return GameObject.Find(path).GetComponent<Text>().text; }
-    static string Icon(string path) { return GameObject.Find(path).GetComponent<Image>().sprite.name; }
-    static bool Shown(string path) { return GameObject.Find(path) != null; }
 
     static void Open(string button)
     {

@@ -5,6 +5,7 @@ using KBEngine;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 /// <summary>Jobs 12-16: the gun upgrade, the shops and the select windows, played from MainWin against the server stand-in.</summary>
 public class ShopWindowsTests : IDisposable
@@ -18,9 +19,6 @@ public class ShopWindowsTests : IDisposable
     // Nothing that the frame loop or the server's calls caught and logged.
     public void Dispose() { Assert.Empty(Engine.Exceptions.Select(e => e.Message)); }
 
-    static string Text(string path) { return GameObject.Find(path).GetComponent<Text>().text; }
-    static string Icon(string path) { return GameObject.Find(path).GetComponent<Image>().sprite.name; }
-    static bool Shown(string path) { return GameObject.Find(path) != null; }
     static Avatar Player() { return (Avatar)KBEngineApp.app.player(); }
 
     /// <summary>Selects a cell with one of its buttons and presses buy; the server answers.</summary>

@@ -5,19 +5,12 @@ using KBEngine;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 /// <summary>Jobs 17-22: rank boards, province board, chat, bullet screen, daily check-in and donating, played from the start program.</summary>
 public class SocialWindowsTests
 {
     const string Bar = "UIRoot/MainWin/Container/bogbg/darkbg/";
-
-    static string Text(string path) { return Engine.FindPath(path).GetComponent<Text>().text; }
-
-    static bool Shown(string path)
-    {
-        GameObject go = Engine.FindPath(path);
-        return go != null && go.activeInHierarchy;
-    }
 
     /// <summary>Other players already on the server, then a new player "Nemo" from province 1 (1000 coins, 500 diamonds, level 1).</summary>
     static Server StartAmong(params Player[] others)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using GameServer;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>A fresh engine scene over a fresh data folder, and the start program's first scene on it.</summary>
 public static class TestScene
@@ -47,4 +48,9 @@ public static class TestScene
         RegisterAs(name, 0);
         return server;
     }
+
+    public static string Text(string path) { return Engine.FindPath(path).GetComponent<Text>().text; }
+    public static string Icon(string path) { return Engine.FindPath(path).GetComponent<Image>().sprite.name; }
+    /// <summary>The object at the path is there and active.</summary>
+    public static bool Shown(string path) { GameObject go = Engine.FindPath(path); return go != null && go.activeInHierarchy; }
 }

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 /// <summary>The window framework: UIManager, the message box (job 29), the reward window (job 28), window order (job 38).</summary>
 public class UITests
@@ -16,11 +17,6 @@ public class UITests
         new GameObject("Singleton");
         UIManager.uiRoot = new GameObject("UIRoot");
         new KBEngineApp();
-    }
-
-    static string Text(string path)
-    {
-        return Engine.FindPath(path).GetComponent<Text>().text;
     }
 
     [Fact]
