@@ -2,8 +2,10 @@
 // only through the KBEngine stand-in's transport: it decodes each client call through EntityDef
 // (KBEngineApp.decodeCall) and answers with server-to-client calls that KBEngineApp.callEntity encodes
 // for the entity's onRemoteMethodCall. Answers are queued and delivered by a frame updater, never
-// inside the client's call, as a network would. Players are kept in GameServer.json in the data folder
-// (Application.persistentDataPath).
+// inside the client's call, as a network would. While a player is logged in, each second of game time
+// adds one to the player's and the player's fish's livetime (the level follows it); the latest chat lines
+// and each player's reward videos left today are kept too, and all of it is sent at login. Players are
+// kept in GameServer.json in the data folder (Application.persistentDataPath).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,6 +46,9 @@ namespace GameServer
         public byte signInDays;
         public byte signInRounds;
         public string lastSignIn = "";
+        public string videoDay = "";
+        public uint csjVideosLeft;
+        public uint gdtVideosLeft;
         public List<FishRecord> fishes = new List<FishRecord>();
     }
 
@@ -52,10 +57,16 @@ namespace GameServer
         public List<Player> players = new List<Player>();
         /// <summary>SC_reqOpenClose: 1 rank and chat open, 2 both closed, 3 rank only, 4 chat only.</summary>
         public byte openClose = 1;
+        /// <summary>The latest chat lines, oldest first.</summary>
+        public List<TALK_INFO> talks = new List<TALK_INFO>();
     }
 
     public class Server : IKBTransport
     {
+        const uint SecondsPerLevel = 8640;
+        const int KeptTalks = 20;
+        /// <summary>Reward videos a player may watch on a new day, per network.</summary>
+        const uint VideosPerDay = 5;
         static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
 
         public ServerState state;
@@ -65,7 +76,7 @@ namespace GameServer
         int avatarId;
         string account;
         Player me;
-        uint lastTalkTime;
+        float nextSecond;
 
         public static string FilePath { get { return Path.Combine(Application.persistentDataPath, "GameServer.json"); } }
 
@@ -85,6 +96,12 @@ namespace GameServer
         /// <summary>Runs the answers queued before this call; those they queue wait for the next frame.</summary>
         void Deliver()
         {
+            for (; me != null && Time.time >= nextSecond; nextSecond += 1)
+            {
+                me.livetime++;
+                me.lv = (ushort)(1 + me.livetime / SecondsPerLevel);
+                foreach (FishRecord f in me.fishes) f.livetime++;
+            }
             for (int n = answers.Count; n > 0; n--)
                 answers.Dequeue()();
         }
@@ -132,6 +149,7 @@ namespace GameServer
         {
             app.destroyEntity(accountId);
             me = p;
+            nextSecond = Time.time + 1;
             avatarId = ++lastEntityId;
             app.createEntity("Avatar", avatarId, true);
             Call("SC_sendMyPlayerData", p.name, p.dbid, p.coin, p.dimond, p.lv, p.livetime, p.gunLevel, p.headId, p.autoFeed, p.autoPickup);
@@ -148,6 +166,15 @@ namespace GameServer
             SendMyRank();
             if (state.openClose != 1)
                 Call("SC_reqOpenClose", state.openClose);
+            if (p.videoDay != Today())
+            {
+                p.videoDay = Today();
+                p.csjVideosLeft = p.gdtVideosLeft = VideosPerDay;
+            }
+            Call("SC_sendCSJVedioRewardTime", p.csjVideosLeft);
+            Call("SC_sendGDTVedioRewardTime", p.gdtVideosLeft);
+            foreach (TALK_INFO t in state.talks)
+                Call("SC_sendTalkResponse", t);
         }
 
         /// <summary>One entry per ProvinceConfig row: the coins of its players.</summary>
@@ -242,10 +269,15 @@ namespace GameServer
                         break;
                     }
                 case "CS_onClientTalk":
-                    // time is the client's key for a message, so no two share one.
-                    lastTalkTime = Math.Max(lastTalkTime + 1, (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
-                    Call("SC_sendTalkResponse", new TALK_INFO { headId = p.headId, lv = (byte)p.lv, flag = p.dbid, time = lastTalkTime, name = p.name, content = (string)a[0] });
-                    break;
+                    {
+                        // time is the client's key for a message, so each line's is later than every kept one.
+                        uint time = Math.Max(state.talks.Count == 0 ? 0 : state.talks[state.talks.Count - 1].time + 1, (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+                        TALK_INFO line = new TALK_INFO { headId = p.headId, lv = (byte)p.lv, flag = p.dbid, time = time, name = p.name, content = (string)a[0] };
+                        state.talks.Add(line);
+                        if (state.talks.Count > KeptTalks) state.talks.RemoveAt(0);
+                        Call("SC_sendTalkResponse", line);
+                        break;
+                    }
                 case "CS_reqGetDailySignInfo":
                     NewSignInRound(p);
                     Call("SC_sendDailyCheckInInfo", p.signInDays, (byte)(p.lastSignIn == Today() ? 1 : 0), p.signInRounds);

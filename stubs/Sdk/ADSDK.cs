@@ -24,11 +24,13 @@ public class ADSDK : Utils.Singleton<ADSDK>
     public void InitCSJVideoLeftTime(int left)
     {
         csjRewardVideoLeft = left;
+        Debug.Log("ADSDK: CSJ reward videos left today " + left);
     }
 
     public void InitGDTVideoLeftTime(int left)
     {
         gdtRewardVideoLeft = left;
+        Debug.Log("ADSDK: GDT reward videos left today " + left);
     }
 
     public void OnShowCommonReward()

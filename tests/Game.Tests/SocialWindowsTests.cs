@@ -123,6 +123,31 @@ public class SocialWindowsTests
     }
 
     [Fact]
+    public void ChatLinesReachAnotherPlayerAtTheNextLoginAndStayInOrder()
+    {
+        const string C = "UIRoot/ChatWin/Container/bg/";
+        TestScene.StartLoggedIn("Bob");
+        Engine.Click(Bar + "btn7");
+        Engine.Type(C + "Input", "hi from bob");
+        Engine.Click(C + "sendbtn");
+        Engine.Run(0.2f);
+
+        // Alice on the next start, a new program: the chat list of the last one is gone.
+        Engine.Reset();
+        ((ChatWinController)UI.Controller.UIManager.GetWinController(WName.ChatWin)).talkList.values.Clear();
+        PlayerPrefs.SetString("tmpAccount", "alice");
+        TestScene.Start();
+        TestScene.RegisterAs("Alice", 0);
+        Engine.Click(Bar + "btn7");
+        Engine.Type(C + "Input", "hi bob");
+        Engine.Click(C + "sendbtn");
+        Engine.Run(0.2f);
+        Assert.Equal("hi from bob", Text(C + "Scroll/Content/Row0/Other/content"));
+        Assert.Equal("hi bob", Text(C + "Scroll/Content/Row1/Mine/content"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void BulletScreenCarriesAMessageAcrossAndTheSettingTurnsItOffAndOn()
     {
         TestScene.StartLoggedIn();
