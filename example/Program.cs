@@ -12,5 +12,6 @@ public static class Program
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
             Console.Write(Engine.Execute(line));
+        Engine.End();
     }
 }

@@ -72,6 +72,7 @@ public class MachineWin : WinMonoBase
         cosePerMin = Mathf.RoundToInt(f * World.instance.fishEntityPool.Count * 12);
         feedPerMinText.text = cosePerMin.ToString();
         World.instance.playerEntity.defaultDeltaTime = 60f / cosePerMin;
+        World.instance.playerEntity.deltaTime = Mathf.Min(World.instance.playerEntity.deltaTime, World.instance.playerEntity.defaultDeltaTime);
         Debug.LogError("World.instance.playerEntity.defaultDeltaTime == " + World.instance.playerEntity.defaultDeltaTime);
 
         PlayerPrefs.SetFloat("AutoFeedAmount", f);

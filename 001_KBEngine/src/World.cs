@@ -454,6 +454,7 @@ public class World : MonoBehaviour
 
                     foodEntityPool[i].StarFall(pos);
                     avatar.myCoin.Num -= (ulong)foodEntityPool[i].costMoney.Num;
+                    addCoinPool.Num -= foodEntityPool[i].costMoney.Num;
 
                     KBEngine.Event.fireOut("UpdateCoinText", avatar.myCoin.Num.ToString());
                     inUseFoodPool.Add(foodEntityPool[i]);
@@ -503,6 +504,7 @@ public class World : MonoBehaviour
 
                     foodEntityPool[i].StarFall(pos);
                     avatar.myCoin.Num -= (ulong) foodEntityPool[i].costMoney.Num;
+                    addCoinPool.Num -= foodEntityPool[i].costMoney.Num;
 
                     KBEngine.Event.fireOut("UpdateCoinText", avatar.myCoin.Num.ToString());
                     inUseFoodPool.Add(foodEntityPool[i]);

@@ -1,5 +1,5 @@
 // Stand-in for the Umeng analytics SDK (Analytics, GA): each call is recorded in Analytics.Calls as
-// "Name arg1 arg2 ..." and nothing is sent.
+// "Name arg1 arg2 ..." and written to the log as "Umeng: Name arg1 arg2 ..."; nothing is sent.
 using System.Collections.Generic;
 
 namespace Umeng
@@ -11,6 +11,7 @@ namespace Umeng
         protected static void Record(string name, params object[] args)
         {
             Calls.Add(args.Length == 0 ? name : name + " " + string.Join(" ", args));
+            UnityEngine.Debug.Log("Umeng: " + Calls[Calls.Count - 1]);
         }
 
         public static void StartWithAppKeyAndChannelId(string appKey, string channelId) { Record("StartWithAppKeyAndChannelId", appKey, channelId); }

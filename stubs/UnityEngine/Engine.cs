@@ -23,7 +23,7 @@ namespace UnityEngine
         internal static List<Invocation> invokes = new List<Invocation>();
         static List<Action> updaters = new List<Action>();
         static List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
-        static bool inFrame;
+        static bool inFrame, ended;
 
         /// <summary>Counts resets, so a library that registers an updater can tell it must register again.</summary>
         public static int ResetCount;
@@ -49,7 +49,7 @@ namespace UnityEngine
             Time.time = 0; Time.frameCount = 0; Time.timeScale = 1;
             Input.Clear();
             Random.rng = new System.Random(1);
-            QuitRequested = false;
+            QuitRequested = false; ended = false;
             PlayerPrefs.Load();
             Resources.cache.Clear();
             ResetCount++;
@@ -59,6 +59,14 @@ namespace UnityEngine
         {
             int frames = (int)Math.Round(seconds / FrameTime);
             for (int i = 0; i < frames && !QuitRequested; i++) Step();
+        }
+
+        /// <summary>The end of the program (quit, or the end of its input): OnApplicationQuit once to every live behaviour.</summary>
+        public static void End()
+        {
+            if (ended) return;
+            ended = true;
+            foreach (MonoBehaviour b in behaviours.ToArray()) if (!b.destroyed) Send(b, "OnApplicationQuit");
         }
 
         public static void Step()
@@ -303,7 +311,7 @@ namespace UnityEngine
                     case "tap": Tap(float.Parse(p[1], CultureInfo.InvariantCulture), float.Parse(p[2], CultureInfo.InvariantCulture)); return "";
                     case "click": Click(p[1]); return "";
                     case "type": Type(p[1], p.Length > 2 ? p[2] : ""); return "";
-                    case "select": Select(p[1], int.Parse(p[2])); return "";
+                    case "select": Select(p[1], float.Parse(p[2], CultureInfo.InvariantCulture)); return "";
                     case "show": return Show(p.Length > 1 ? p[1] : null);
                     case "quit": Application.Quit(); return "";
                 }
@@ -381,10 +389,10 @@ namespace UnityEngine
             Step();
         }
 
-        public static void Select(string path, int n)
+        public static void Select(string path, float n)
         {
             GameObject go = Target(path);
-            if (go.GetComponent<Dropdown>() != null) go.GetComponent<Dropdown>().value = n;
+            if (go.GetComponent<Dropdown>() != null) go.GetComponent<Dropdown>().value = (int)n;
             else if (go.GetComponent<Slider>() != null) go.GetComponent<Slider>().value = n;
             else if (go.GetComponent<Toggle>() != null) go.GetComponent<Toggle>().isOn = n != 0;
             else throw new ArgumentException(path + " has no Dropdown, Slider or Toggle");

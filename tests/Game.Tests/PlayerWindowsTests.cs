@@ -71,14 +71,31 @@ public class PlayerWindowsTests : IDisposable
         Assert.Equal(new byte[] { 1, 1 }, new[] { server.state.players[0].autoFeed, server.state.players[0].autoPickup });
 
         Engine.Click(M + "fishbtn");
+        Engine.Run(10f);                              // past the first auto-feed, which found the amount 0
+        string coins = Text(Hud + "playerinfobg/coinvalue");
         Engine.Select(M + "autofeed/Slider", 1);
         Assert.Equal("12", Text(M + "autofeed/cost"));
         Assert.Equal(5f, World.instance.playerEntity.defaultDeltaTime);
+        Engine.Run(5.2f);                             // one pellet of 5 coins in the next 5 s
+        Assert.Equal(int.Parse(coins) - 5, int.Parse(Text(Hud + "playerinfobg/coinvalue")));
 
         TestScene.StartAgain();
         Assert.Equal(5f, World.instance.playerEntity.defaultDeltaTime);
         Open(Top + "icon5/icon");
         Assert.True(Shown(M + "autofeed/close"));
+    }
+
+    [Fact]
+    public void OnlineTimeRaisesTheLevelAndAgesTheFishAcrossARestart()
+    {
+        Server server = TestScene.StartLoggedIn();
+        server.state.players[0].livetime = 8630;
+        server.state.players[0].fishes.Add(new FishRecord { uuid = 77, fishid = 2 });   // a meat fish
+        Engine.Run(16f);                              // the 15 s coin sync reaches the server, which saves
+        TestScene.StartAgain();
+        Assert.InRange(World.instance.GetFishByUuid(77).livingTime.Num, 12u, 15u);
+        Open(Hud + "playerinfobg/head");
+        Assert.Equal("LV.2", Text(Info + "level"));
     }
 
     [Fact]

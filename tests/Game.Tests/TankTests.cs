@@ -101,6 +101,7 @@ public class TankTests : IKBTransport, IDisposable
         Assert.Equal(80ul, avatar.myCoin.Num);
         Engine.Run(0.6f);
         Assert.Equal(70ul, avatar.myCoin.Num);
+        Assert.Equal(new[] { "CS_reqUpdateCoin -20" }, Sent("CS_reqUpdateCoin"));   // the 15 s sync hands on the prices spent before it
         avatar.myCoin.Num = 10;                      // not more than the price: the message box
         Engine.Tap(-1, 2);
         Assert.NotNull(GameObject.Find("UIRoot/TwoSelectWin"));
@@ -350,15 +351,17 @@ public class TankTests : IKBTransport, IDisposable
     }
 
     [Fact]
-    public void UMengMgrStartsOnceAttachedAndPassesPagesOn()
+    public void UMengMgrStartsOnceAttachedPassesPagesOnAndSignsOffAtTheEnd()
     {
         Environment.SetEnvironmentVariable("FISHTANK_ACCOUNT", "tester");
         UMengMgr.Instance().Init();
         Engine.Step();
         UMengMgr.Instance().PageBegin("MainWin");
         UMengMgr.Instance().CumulateVarMinus("coin", 5);
+        Engine.End();
+        Engine.End();
         Environment.SetEnvironmentVariable("FISHTANK_ACCOUNT", null);
-        Assert.Equal(new[] { "StartWithAppKeyAndChannelId YOUR_UMENG_APP_KEY 安卓", "ProfileSignIn tester", "PageBegin MainWin", "Use coin 5 0" },
+        Assert.Equal(new[] { "StartWithAppKeyAndChannelId YOUR_UMENG_APP_KEY 安卓", "ProfileSignIn tester", "PageBegin MainWin", "Use coin 5 0", "ProfileSignOff" },
             Umeng.Analytics.Calls);
     }
 
