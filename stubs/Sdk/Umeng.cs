@@ -10,8 +10,9 @@ namespace Umeng
 
         protected static void Record(string name, params object[] args)
         {
-            Calls.Add(args.Length == 0 ? name : name + " " + string.Join(" ", args));
-            UnityEngine.Debug.Log("Umeng: " + Calls[Calls.Count - 1]);
+            string call = args.Length == 0 ? name : name + " " + string.Join(" ", args);
+            Calls.Add(call);
+            UnityEngine.Debug.Log("Umeng: " + call);
         }
 
         public static void StartWithAppKeyAndChannelId(string appKey, string channelId) { Record("StartWithAppKeyAndChannelId", appKey, channelId); }
