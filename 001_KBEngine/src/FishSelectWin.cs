@@ -106,7 +106,7 @@ public class FishSelectWin : WinMonoBase {
 
 
 
-		if (avatar.fishUnlockStr.Contains (id)) {
+		if (avatar.fishUnlockStr.Split (',').Contains (id)) {
 			mask.gameObject.SetActive (false);
 			locked.gameObject.SetActive (false);
 		} else {
@@ -117,6 +117,10 @@ public class FishSelectWin : WinMonoBase {
 
 	public void OnClickFinalSelectFishBtn(GameObject go, int i, string s)
 	{
+		// Nothing is sent before a fish or pet is chosen.
+		if (curSelectId == 0) {
+			return;
+		}
 		if (curIsFish) {
 			KBEngine.Event.fireOut ("SelectFishOnPanel", curSelectId);
 		} else {
@@ -143,7 +147,7 @@ public class FishSelectWin : WinMonoBase {
 	bool curIsFish = true;
 	public void OnClickSelectFish(GameObject go, int i, string s)
 	{
-		if (!avatar.fishUnlockStr.Contains (i.ToString ())) {
+		if (!avatar.fishUnlockStr.Split (',').Contains (i.ToString ())) {
 			return;
 		}
 		SelectBtn (go);
@@ -154,7 +158,7 @@ public class FishSelectWin : WinMonoBase {
 
 	public void OnClickSelectPet(GameObject go, int i, string s)
 	{
-		if (!avatar.petUnlockStr.Contains (i.ToString ())) {
+		if (!avatar.petUnlockStr.Split (',').Contains (i.ToString ())) {
 			return;
 		}
 		SelectPetBtn (go);
@@ -189,7 +193,7 @@ public class FishSelectWin : WinMonoBase {
 
 
 
-		if (avatar.petUnlockStr.Contains (id)) {
+		if (avatar.petUnlockStr.Split (',').Contains (id)) {
 			mask.gameObject.SetActive (false);
 			locked.gameObject.SetActive (false);
 		} else {

@@ -128,7 +128,7 @@ public class FishShopWin : WinMonoBase {
 
 
 
-		if (avatar.fishUnlockStr.Contains (id)) {
+		if (avatar.fishUnlockStr.Split (',').Contains (id)) {
 			mask.gameObject.SetActive (true);
 			dimondIcon.gameObject.SetActive (false);
 			textIcon.gameObject.SetActive (false);
@@ -222,13 +222,13 @@ public class FishShopWin : WinMonoBase {
 		if (curIsFish) {
 			if (require != "") {
 				//如果有前置解锁鱼
-				if (!avatar.fishUnlockStr.Contains (require)) {
+				if (!avatar.fishUnlockStr.Split (',').Contains (require)) {
 					Helper.ShowMessageBox ("", "请先解锁" + requireName + ".");
 					return;
 				}
 			}
 
-			if (avatar.fishUnlockStr.Contains (curBuyId.ToString ())) {
+			if (avatar.fishUnlockStr.Split (',').Contains (curBuyId.ToString ())) {
 				Helper.ShowMessageBox ("", "已购买.");
 				return;
 			}
@@ -236,13 +236,13 @@ public class FishShopWin : WinMonoBase {
 		} else {
 			if (require != "") {
 				//如果有前置解锁鱼
-				if (!avatar.petUnlockStr.Contains (require)) {
+				if (!avatar.petUnlockStr.Split (',').Contains (require)) {
 					Helper.ShowMessageBox ("", "请先解锁" + requireName + ".");
 					return;
 				}
 			}
 
-			if (avatar.petUnlockStr.Contains (curBuyId.ToString ())) {
+			if (avatar.petUnlockStr.Split (',').Contains (curBuyId.ToString ())) {
 				Helper.ShowMessageBox ("", "已购买.");
 				return;
 			}
@@ -321,7 +321,7 @@ public class FishShopWin : WinMonoBase {
 
 
 
-		if (avatar.petUnlockStr.Contains (id)) {
+		if (avatar.petUnlockStr.Split (',').Contains (id)) {
 			mask.gameObject.SetActive (true);
 			dimondIcon.gameObject.SetActive (false);
 			textIcon.gameObject.SetActive (false);

@@ -53,7 +53,7 @@ public class FoodSelectWin : WinMonoBase
             {
                 avatar = (Avatar)KBEngineApp.app.player();
             }
-            if (!avatar.foodUnlockStr.Contains((i + 1).ToString()))
+            if (!avatar.foodUnlockStr.Split(',').Contains((i + 1).ToString()))
             {
                 selectbtn.gameObject.SetActive(false);
                 unlockbtn.gameObject.SetActive(true);

@@ -73,9 +73,8 @@ public class PetSelectWin : WinMonoBase
 
         go.transform.Find("btn").GetComponent<ButtonListener>().BindClick(OnClickSelectFish, id);
 
-        // This is a substring test on the unlock string, so an id such as 1 also matches when only
-        // 11 or 21 is unlocked.
-        if (avatar.petUnlockStr.Contains(ids))//玩家已经购买了这只鱼
+        // The unlock string lists the ids separated by commas; each is compared whole.
+        if (avatar.petUnlockStr.Split(',').Contains(ids))//玩家已经购买了这只鱼
         {
             mask.gameObject.SetActive(false);
             lockmask.gameObject.SetActive(false);
@@ -91,7 +90,11 @@ public class PetSelectWin : WinMonoBase
 
     public void OnClickFinalSelectFishBtn(GameObject go, int i, string s)
     {
-        // curSelectId is still 0 if nothing was clicked, so a press with no choice sends 0.
+        // curSelectId is still 0 if nothing was clicked; a press with no choice sends nothing.
+        if (curSelectId == 0)
+        {
+            return;
+        }
         KBEngine.Event.fireOut("SelectPetOnPanel", new object[]{
             curSelectId
         });
@@ -112,7 +115,7 @@ public class PetSelectWin : WinMonoBase
     {
         // Locked pets ignore the click, so the highlight and curSelectId only ever point to an
         // unlocked pet.
-        if (!avatar.petUnlockStr.Contains(i.ToString()))
+        if (!avatar.petUnlockStr.Split(',').Contains(i.ToString()))
         {
             return;
         }

@@ -94,8 +94,8 @@ public class PetShopWin : WinMonoBase
         go.transform.Find("btnSelect2").GetComponent<ButtonListener>().BindClick(OnClickSelectFish, id);
         go.transform.Find("fishicon").GetComponent<ButtonListener>().BindClick(OnClickFishIcon);
 
-        // Substring test on the unlock string, so id 1 also counts as bought when 11 is unlocked.
-        if (avatar.petUnlockStr.Contains(ids))//玩家已经购买了这只鱼
+        // The unlock string lists the ids separated by commas; each is compared whole.
+        if (avatar.petUnlockStr.Split(',').Contains(ids))//玩家已经购买了这只鱼
         {
             alreadybuyicon.gameObject.SetActive(true);
             dimondicon.gameObject.SetActive(false);
@@ -125,7 +125,7 @@ public class PetShopWin : WinMonoBase
     {
         SelectBtn(go);
 
-        // Bought pets can be selected too; the buy request is sent whatever the state.
+        // Bought pets can be selected too; the buy button then sends nothing.
         curBuyId = i;
 
         Debug.LogError("Fish id == " + i);
@@ -139,8 +139,12 @@ public class PetShopWin : WinMonoBase
     private void OnClickBuyBtn(GameObject go, int i, string s)
     {
         avatar = KBEngine.KBEngineApp.app.player() as Avatar;
-        // The id is cast to ushort, so ids above 65535 would wrap; curBuyId is 0 until a cell is
-        // clicked.
+        // The id is cast to ushort, so ids above 65535 would wrap. Nothing is sent before a cell is
+        // clicked (curBuyId 0) or for a pet already bought.
+        if (curBuyId == 0 || avatar.petUnlockStr.Split(',').Contains(curBuyId.ToString()))
+        {
+            return;
+        }
         avatar.baseEntityCall.CS_UnlockPet((ushort)curBuyId);//鱼和宠物一样
     }
 

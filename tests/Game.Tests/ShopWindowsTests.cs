@@ -108,6 +108,39 @@ public class ShopWindowsTests : IDisposable
     }
 
     [Fact]
+    public void UnlocksCountOnlyWholeIdsNotTheirDigits()
+    {
+        Server server = TestScene.StartLoggedIn();
+        Player().fishUnlockStr = "3,12";               // as the server sends them: 12 holds 1 and 2, 125 holds 25
+        Player().petUnlockStr = "29,125";
+        const string fishes = "UIRoot/FishSelectWin/Container/panelbg/";
+        Engine.Click(Bar + "btn4");
+        Engine.Run(0.1f);
+        Assert.True(Shown(fishes + "Scroll/Content/Cell0/lock"));
+        Engine.Click(fishes + "closebtn");
+
+        Engine.Click(Bar + "btn1");
+        Engine.Run(0.1f);
+        Assert.False(Shown(Shop + "Scroll/Content/Cell0/alreadybuy"));
+        Buy(Shop + "Scroll/Content/Cell1/");
+        Assert.Equal("3,2", server.state.players[0].fishUnlock);
+        Engine.Click(Shop + "closebtn");
+
+        Engine.Click(Bar + "btn2");
+        Engine.Run(0.1f);
+        Assert.False(Shown("UIRoot/PetShopWin/Container/bg/Scroll/Content/Cell0/alreadybuy"));
+        Engine.Click("UIRoot/PetShopWin/Container/bg/closebtn");
+
+        const string pets = "UIRoot/PetSelectWin/Container/panelbg/";
+        Engine.Click(Bar + "btn3");
+        Engine.Run(0.1f);
+        Assert.True(Shown(pets + "Scroll/Content/Cell0/lock"));
+        Engine.Click(pets + "Scroll/Content/Cell0/btn");
+        Engine.Click(pets + "btn");
+        Assert.Equal("FishIcon/29", Icon(Top + "icon2/icon"));
+    }
+
+    [Fact]
     public void SelectWindowsPutAnUnlockedFishAndPetOnTheTopBarForTheNextStartToo()
     {
         TestScene.StartLoggedIn();
