@@ -75,9 +75,14 @@ public class StartSceneSetting : MonoBehaviour{
     public void AutoLogin()
     {
         string account = Utils.Singleton<ADSDK>.Instance().GetSystemAccount();
-        string passwrod ="123456";
-        // Saved credentials take precedence; the system account and the fixed password are only
-        // the defaults.
+        string passwrod ="";
+        // A device without a saved password gets a random one of its own, so that knowing an
+        // account name is not enough to sign in as that player.
+        if (!PlayerPrefs.HasKey("tmpPassword"))
+        {
+            PlayerPrefs.SetString("tmpPassword", System.Guid.NewGuid().ToString("N"));
+        }
+        // Saved credentials take precedence; the system account is only the default.
         account = PlayerPrefs.GetString("tmpAccount", account);
         passwrod = PlayerPrefs.GetString("tmpPassword", passwrod);
         // An empty account or password opens the login window instead of signing in automatically.

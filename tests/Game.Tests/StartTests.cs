@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using KBEngine;
@@ -29,6 +30,33 @@ public class StartTests
         TestScene.RegisterAs("Dory", 0);
         Assert.Equal(new[] { ADSDK.Instance().GetSystemAccount(), "saved" }, server.state.players.Select(p => p.account));
         Assert.Empty(Engine.Exceptions);
+    }
+
+    /// <summary>Records the password of each sign-in that the client fires.</summary>
+    class Logins
+    {
+        public readonly List<string> passwords = new List<string>();
+        void login(string account, string password, byte[] datas) { passwords.Add(password); }
+    }
+
+    static string SignInPassword()
+    {
+        Logins logins = new Logins();
+        FirstScene.Build();
+        KBEngine.Event.registerIn("login", logins, "login");
+        Engine.Run(1);
+        return logins.passwords.Single();
+    }
+
+    [Fact]
+    public void EachDeviceSignsInWithAPasswordOfItsOwn()
+    {
+        TestScene.NewDataFolder();
+        string password = SignInPassword();
+        Engine.Reset();
+        Assert.Equal(password, SignInPassword());
+        TestScene.NewDataFolder();                     // another device, the same account name
+        Assert.NotEqual(password, SignInPassword());
     }
 
     [Fact]
