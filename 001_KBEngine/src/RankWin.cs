@@ -233,7 +233,7 @@ public class RankWin : WinMonoBase
     /// <summary>
     /// arg1 is the rows, arg2 the total page count, arg3 the current page, and arg4 the board type.
     /// The fields are stored before the empty check, so the paging state still moves forward when
-    /// the reply has no rows.
+    /// the reply has no rows, and the grid is emptied to stay in step with them.
     /// </summary>
     public void ShowRankData(KBEngine.RANKDATA_LIST arg1, ushort arg2, ushort arg3, byte arg4)
     {
@@ -246,7 +246,8 @@ public class RankWin : WinMonoBase
         pageInfo = root.Find("Container/panelbg/Text").GetComponent<Text>();
         if (arg1.values.Count == 0)
         {
-            // An empty page leaves the previous cells and page text on screen.
+            // An empty page hides the previous cells; the page text stays.
+            contentGrid.Init(0, OnShowCell);
             return;
         }
         // All three branches do the same thing. A type other than 1 to 3 skips the grid but still

@@ -32,7 +32,7 @@ public class SocialWindowsTests
     [Fact]
     public void RankBoardsPageByFourAndShowMyRank()
     {
-        StartAmong(new[] { 5000, 4000, 3000, 2000, 1500, 500 }.Select((c, i) =>
+        Server server = StartAmong(new[] { 5000, 4000, 3000, 2000, 1500, 500 }.Select((c, i) =>
             new Player { dbid = (uint)i + 1, name = "P" + (i + 1), coin = (ulong)c, dimond = (uint)i, lv = 2 }).ToArray());
         const string R = "UIRoot/RankWin/Container/panelbg/";
         Engine.Click(Bar + "btn5");
@@ -67,6 +67,11 @@ public class SocialWindowsTests
         Engine.Run(0.2f);
         Assert.Equal("2", Text(R + "Scroll/Content/Cell0/value"));
         Assert.Equal("第7名", Text(R + "myrank/rankvalue"));
+
+        server.state.players.RemoveAll(p => p.name != "Nemo");   // the board shrinks to one page
+        Engine.Click(R + "RightArrow");
+        Engine.Run(0.2f);
+        Assert.False(Shown(R + "Scroll/Content/Cell0"));        // page 2 came back empty
         Engine.Click(R + "closebtn");
         Assert.Null(Engine.FindPath("UIRoot/RankWin"));
         Assert.Empty(Engine.Exceptions);
