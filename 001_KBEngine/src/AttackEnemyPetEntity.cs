@@ -124,9 +124,11 @@ public class AttackEnemyPetEntity : PetBaseEntity
 
         runningTw.Add(runningTweener);
 
-        // Each finished leg starts the next one, so wandering never ends until isDead is set.
+        // Each finished leg starts the next one, so wandering never ends until isDead is set; a
+        // finished leg also lets the next Update attract the pet again.
         runningTweener.onComplete = () =>
         {
+            isAlerted = false;
             OnRandomMoveComplete();
         };
     }
@@ -194,10 +196,10 @@ public class AttackEnemyPetEntity : PetBaseEntity
         }
         else
         {
-            isAlerted = false;
-            // Within 0.1 units the hit lands once, isAlerted is cleared and the pet returns to
-            // wandering; the next Update can attract it again.
-            this.curChaseBoss.BeEatByHpAmount(attackAmount.Num);
+            // Within 0.1 units the hit lands once and the pet returns to wandering; isAlerted stays
+            // set until that leg is over, so the next Update does not chase again at once.
+            this.curChaseBoss
+.BeEatByHpAmount(attackAmount.Num);
             Singleton<BgmMgr>.Instance().PlayFightSounds();
             OnRandomMoveComplete();
         }

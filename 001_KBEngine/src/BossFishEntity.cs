@@ -68,7 +68,9 @@ public class BossFishEntity : BossBaseEntity
         tw.SetDelay(delayTimer);
 
         runningTw.Add(tw);
+        // A finished leg lets Update pick a target again.
         tw.onComplete = () => {
+            isAlerted = false;
             OnRandomMoveComplete();
         };
     }
@@ -78,6 +80,7 @@ public class BossFishEntity : BossBaseEntity
     /// seconds. Removal happens in OnFadeComplete.
     /// </summary>
     public void PlayDieAnimation() {
+        isDead = true;
         animator.SetBool("die", true);
         ClearRunningTw();
 
@@ -159,9 +162,8 @@ public class BossFishEntity : BossBaseEntity
             if (bgmRandom == 1) {
                 BgmMgr.Instance().PlayEatSounds();
             }
-            isAlerted = false;
-            // Clearing isAlerted lets Update pick a target again. Wandering resumes after up to 2
-            // seconds.
+            // isAlerted stays set until the wander leg that resumes after up to 2 seconds is over;
+            // then Update picks a target again.
             OnRandomMoveComplete(2f);
         }
     }
@@ -187,10 +189,11 @@ public class BossFishEntity : BossBaseEntity
 
     /// <summary>
     /// Starts a chase and switches the animation to fast. A missing or eaten target only clears
-    /// curChaseFood.
+    /// curChaseFood and isAlerted.
     /// </summary>
     public void ToEatFood() {
         if (curChaseFood == null || curChaseFood.gameObject == null || curChaseFood.transform == null || curChaseFood.isBeEat) {
+            isAlerted = false;
             curChaseFood = null;
             return;
         }
@@ -219,16 +222,17 @@ public class BossFishEntity : BossBaseEntity
     }
 
     /// <summary>
-    /// Does nothing while isAlerted is set. It keeps chasing a current target that still has
-    /// health. Otherwise it shuffles the fish pool and prefers gold fish, then trans fish, then
-    /// food fish.
+    /// Does nothing while isAlerted is set or once the boss is dying. It keeps chasing a current
+    /// target that still has health. Otherwise it shuffles the fish pool and prefers gold fish,
+    /// then trans fish, then food fish.
     /// </summary>
     public void FoodAttractBoss() {
 
-        if (isAlerted) {
+        if (isAlerted || isDead) {
             return;
         }
         if (curChaseFood != null && curChaseFood.curHealth.Num > 0) {
+            isAlerted = true;
             AttractByFood(curChaseFood);
             return;
         }
@@ -236,10 +240,10 @@ public class BossFishEntity : BossBaseEntity
         int couterFish = 0;
 
         tmpRandomList.Clear();
-        // Inserting each fish at a random index of the growing list gives a shuffled copy, so fish
-        // of the same type are chosen in random order.
+        // Inserting each fish at a random index of the growing list, its end included, gives a
+        // shuffled copy, so fish of the same type are chosen in random order.
         foreach(var item in world.fishEntityPool) {
-            int idx = new System.Random().Next(tmpRandomList.Count);
+            int idx = UnityEngine.Random.Range(0, tmpRandomList.Count + 1);
             tmpRandomList.Insert(idx, item);
         }
         if (couterFish > 0) {

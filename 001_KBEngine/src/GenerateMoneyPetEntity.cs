@@ -132,10 +132,13 @@ public class GenerateMoneyPetEntity : PetBaseEntity
 
         // The interval is read once; each tick reads coinAmount afresh, so the value follows later
         // InitConfigData calls while the interval does not.
-        Helper.RepeatTimer(produceTime.Num, null, o =>
+        var timer = Helper.RepeatTimer(produceTime.Num, null, o =>
         {
             world.UseCoin(transform.position, coinAmount.Num);
         }, null, null, null);
+
+        // Kept in repeateTimerTw, so BeRemove stops it with the pet.
+        repeateTimerTw.Add(timer);
     }
 
 

@@ -630,6 +630,8 @@ public class MainWin : WinMonoBase
     public override void OnDestroy()
     {
         UnInstallEvent();
+        // Start begins a new countdown when the window is made again.
+        bossTimer.Kill();
     }
 
     public override void OnEnable()

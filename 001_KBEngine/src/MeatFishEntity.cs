@@ -375,9 +375,8 @@ public class MeatFishEntity : FishBaseEntity
         tmpRandomList.Clear();
         foreach (var fish in world.fishEntityPool)
         {
-            // Random insert position shuffles the copy; a new System.Random per fish is seeded
-            // from the clock.
-            int pos = new System.Random().Next(tmpRandomList.Count);
+            // Random insert position, the end included, shuffles the copy.
+            int pos = UnityEngine.Random.Range(0, tmpRandomList.Count + 1);
             tmpRandomList.Insert(pos, fish);
         }
 

@@ -222,9 +222,11 @@ public class PickUpPetEntity : PetBaseEntity
         {
             return;
         }
-        // A coin already picked is not chased, and the current wander tween is kept.
+        // A coin already picked is not chased, and the current wander tween is kept; the pet may
+        // be attracted by another coin.
         if (curChaseCoin.isBePicked == true)
         {
+            isAlerted = false;
             return;
         }
         // Wandering tweens are stopped so they don't fight the chase tween.

@@ -228,17 +228,33 @@ public class TankTests : IKBTransport, IDisposable
 
         var picker = world.CreatePickUpPetFish(29);
         world.UseCoin(picker.transform.position, 25);
+        world.inUseCoinPool.Last().CoinFlyToBar();     // tapped before the pet came for it
+        Engine.Step();
+        world.UseCoin(picker.transform.position, 25);
         Engine.Run(2f);
-        Assert.Equal(1020ul, avatar.myCoin.Num);
+        Assert.Equal(1045ul, avatar.myCoin.Num);
 
         world.CreateBossFish(16);
         var boss = world.bossEntityPool[0];
         world.CreateAttackBossPetFish(25, true);       // 22 a hit
         while (boss.curHealth.Num == 1000 && Time.time < 60) Engine.Step();
         Assert.Equal(1000 - 22, boss.curHealth.Num);
-        Engine.Run(30f);
-        Assert.Empty(world.bossEntityPool);            // 46 hits
+        Engine.Run(1f);
+        Assert.Equal(1000 - 22, boss.curHealth.Num);   // one hit, then a leg of wandering before the next
+        boss.curHealth.Num = 22;
+        Engine.Run(60f);
+        Assert.Empty(world.bossEntityPool);
         Assert.True(boss.isBeEat && boss.gameObject == null);
+    }
+
+    [Fact]
+    public void ReleasedMoneyPetDropsNoMoreCoins()
+    {
+        OpenTank(mainWin: false);
+        world.isAutoFeed = false;
+        world.CreateGenerateMoneyPetFish(28, true).BeRemove();   // as the fish manager releases it
+        Engine.Run(30f);                               // its first coin would fall at 29 s
+        Assert.Empty(world.inUseCoinPool);
     }
 
     [Fact]
@@ -271,7 +287,7 @@ public class TankTests : IKBTransport, IDisposable
         var boss = world.bossEntityPool[0];
         while (fish.curBeAttackTimeLeft.Num == 1000 && Time.time < 60) Engine.Step();
         Assert.Equal(1000 - boss.attackAmount.Num, fish.curBeAttackTimeLeft.Num);
-        Engine.Run(5f);
+        Engine.Run(40f);                               // each boss bites once a leg of wandering
         Assert.Equal(new[] { "CS_removeFish 11" }, Sent("CS_removeFish"));
 
         int taps = 0;
