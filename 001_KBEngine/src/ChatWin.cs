@@ -67,7 +67,7 @@ public class ChatWin : WinMonoBase
 
 	void OnMoveUpdate (GameObject go)
 	{
-		if (go == null || go.transform) {
+		if (go == null || go.transform == null) {
 			return;
 		}
 		if (go.transform.localPosition.x <= -500) {

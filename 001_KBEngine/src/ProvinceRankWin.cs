@@ -43,8 +43,8 @@ public class ProvinceRankWin : WinMonoBase
         KBEngine.PROVINCEDATA province = provinceSortedList[i];
         int provinceId = province.idx;
         // Bars are relative to the leader: 500 coins against a top of 2000 gives 0.25. If every
-        // region has 0 coins, maxValue is 0 and the ratio is NaN.
-        float sliderValue = (float)province.coin / (float)maxValue;
+        // region has 0 coins, maxValue is 0 and every bar is empty.
+        float sliderValue = maxValue == 0 ? 0 : (float)province.coin / (float)maxValue;
 
         slider.fillAmount = (float)sliderValue;
 

@@ -382,7 +382,12 @@ public class ButtonListener : UnityEngine.MonoBehaviour, IPointerDownHandler, IP
         {
             case ButtonTransition.ScaleTint:
             case ButtonTransition.Both:
-                StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime));
+                // The press shrink stops, so only the release bounce drives the scale.
+                if (scale_coroutine != null)
+                {
+                    StopCoroutine(scale_coroutine);
+                }
+                scale_coroutine = StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime));
                 break;
         }
     }
@@ -403,10 +408,15 @@ public class ButtonListener : UnityEngine.MonoBehaviour, IPointerDownHandler, IP
     //缩放动画
     Coroutine scale_coroutine;
     /// <summary>
-    /// Snaps to start_scale first so a press always begins from the resting size.
+    /// Stops a release bounce still running and snaps to start_scale first, so a press always
+    /// begins from the resting size.
     /// </summary>
     private void Scale(Vector3 start_scale, Vector3 to_scale, float time)
     {
+        if (scale_coroutine != null)
+        {
+            StopCoroutine(scale_coroutine);
+        }
         transform.localScale = start_scale;
         scale_coroutine = StartCoroutine(ScaleTo(to_scale, time));
     }
