@@ -34,7 +34,7 @@ public class DonateWin : WinMonoBase
 	}
 
 	void OnClickConfirmBtn(GameObject go, int i, string s) {
-		if (dbidInput.text == "") {
+		if (!uint.TryParse (dbidInput.text, out _)) {
 			Helper.ShowMessageBox ("", "未填写正确UID");
 			return;
 		}

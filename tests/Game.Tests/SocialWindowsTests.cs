@@ -211,6 +211,9 @@ public class SocialWindowsTests
         Server server = StartAmong(friend);
         const string W = "UIRoot/DonateWin/Container/";
         Engine.Click(Bar + "btn10");
+        Engine.Type(W + "dbid", "Dory");
+        Engine.Click(W + "btn");
+        Assert.Equal("未填写正确UID", MessageBox());
         Engine.Type(W + "dbid", "1");
         Engine.Click(W + "btn");
         Assert.Equal("未填写金币数量", MessageBox());
