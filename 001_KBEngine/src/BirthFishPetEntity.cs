@@ -135,10 +135,13 @@ public class BirthFishPetEntity : PetBaseEntity
 
         // The interval is read once here, so a level change afterwards does not alter an already
         // running timer.
-        Helper.RepeatTimer(produceTime.Num, null, o =>
+        var timer = Helper.RepeatTimer(produceTime.Num, null, o =>
         {
             GiveBirthFish();
         }, null, null, null);
+
+        // Kept in repeateTimerTw, so BeRemove stops it with the pet.
+        repeateTimerTw.Add(timer);
     }
 
     public void GiveBirthFish()

@@ -248,13 +248,16 @@ public class TankTests : IKBTransport, IDisposable
     }
 
     [Fact]
-    public void ReleasedMoneyPetDropsNoMoreCoins()
+    public void ReleasedPetsStopTheirTimers()
     {
         OpenTank(mainWin: false);
         world.isAutoFeed = false;
-        world.CreateGenerateMoneyPetFish(28, true).BeRemove();   // as the fish manager releases it
-        Engine.Run(30f);                               // its first coin would fall at 29 s
+        world.CreateGenerateMoneyPetFish(28, true).BeRemove();   // as the fish manager releases them
+        world.CreateBirthFoodPetFish(26, true).BeRemove();
+        Engine.Run(30f);                               // the first coin would fall at 29 s
         Assert.Empty(world.inUseCoinPool);
+        Engine.Run(29f);                               // the first baby at 58 s
+        Assert.Empty(world.fishEntityPool);
     }
 
     [Fact]
