@@ -198,8 +198,7 @@ public class AttackEnemyPetEntity : PetBaseEntity
         {
             // Within 0.1 units the hit lands once and the pet returns to wandering; isAlerted stays
             // set until that leg is over, so the next Update does not chase again at once.
-            this.curChaseBoss
-.BeEatByHpAmount(attackAmount.Num);
+            this.curChaseBoss.BeEatByHpAmount(attackAmount.Num);
             Singleton<BgmMgr>.Instance().PlayFightSounds();
             OnRandomMoveComplete();
         }
