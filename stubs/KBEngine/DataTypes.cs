@@ -1,7 +1,7 @@
 // Stand-in for the KBEngine client plugin's data types: DATATYPE_BASE and the base codecs that
 // EntityDef.initDataTypes names. createFromStream returns the value boxed; addToStream takes any
 // value convertible to the codec's type (so a server can pass an int for a UINT16). The composite
-// codecs are the project's generated code (002_KBEngine/src/CustomDataTypes.cs).
+// codecs are the project's generated code (Game/src/KBEngine/CustomDataTypes.cs).
 namespace KBEngine
 {
 	using System;
