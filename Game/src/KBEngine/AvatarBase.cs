@@ -154,7 +154,7 @@ public abstract class AvatarBase : Entity
 			case 27:  //Method:Avatar.SC_sendRankList
 				// Composite arguments are decoded by the data type registered for that argument
 				// slot. The cast must match the type declared for this method.
-				RANKDATA_LIST SC_sendRankList_arg1 = (RANKDATA_LIST)((DATATYPE_RANKDATA_LIST)method.args[0]).createFromStreamEx(stream);
+				RANKDATA_LIST SC_sendRankList_arg1 = ((DATATYPE_RANKDATA_LIST)method.args[0]).createFromStreamEx(stream);
 				ushort SC_sendRankList_arg2 = stream.readUint16();
 				ushort SC_sendRankList_arg3 = stream.readUint16();
 				byte SC_sendRankList_arg4 = stream.readUint8();
@@ -218,7 +218,7 @@ public abstract class AvatarBase : Entity
 				SC_UnlockGunUpdate(SC_UnlockGunUpdate_arg1);
 				break;
 			case 39:  //Method:Avatar.SC_sendTalkResponse
-				TALK_INFO SC_sendTalkResponse_arg1 = (TALK_INFO)((DATATYPE_TALK_INFO)method.args[0]).createFromStreamEx(stream);
+				TALK_INFO SC_sendTalkResponse_arg1 = ((DATATYPE_TALK_INFO)method.args[0]).createFromStreamEx(stream);
 				SC_sendTalkResponse(SC_sendTalkResponse_arg1);
 				break;
 			case 40:  //Method:Avatar.SC_sendDailyCheckInInfo
@@ -238,7 +238,7 @@ public abstract class AvatarBase : Entity
 				SC_sendReward(SC_sendReward_arg1, SC_sendReward_arg2, SC_sendReward_arg3);
 				break;
 			case 43:  //Method:Avatar.SC_sendProvinceInfo
-				PROVINCEDATA_LIST SC_sendProvinceInfo_arg1 = (PROVINCEDATA_LIST)((DATATYPE_PROVINCEDATA_LIST)method.args[0]).createFromStreamEx(stream);
+				PROVINCEDATA_LIST SC_sendProvinceInfo_arg1 = ((DATATYPE_PROVINCEDATA_LIST)method.args[0]).createFromStreamEx(stream);
 				SC_sendProvinceInfo(SC_sendProvinceInfo_arg1);
 				break;
 			case 44:  //Method:Avatar.SC_reqUpdateCoin
@@ -252,7 +252,7 @@ public abstract class AvatarBase : Entity
 				SC_reqUpdateDimond(SC_reqUpdateDimond_arg1);
 				break;
 			case 46:  //Method:Avatar.SC_sendFishes
-				FISH_DATA_LIST SC_sendFishes_arg1 = (FISH_DATA_LIST)((DATATYPE_FISH_DATA_LIST)method.args[0]).createFromStreamEx(stream);
+				FISH_DATA_LIST SC_sendFishes_arg1 = ((DATATYPE_FISH_DATA_LIST)method.args[0]).createFromStreamEx(stream);
 				SC_sendFishes(SC_sendFishes_arg1);
 				break;
 			case 47:  //Method:Avatar.SC_sendWarning
