@@ -45,10 +45,10 @@ public class BulletScreenWin : WinMonoBase
     {
         int ran = UnityEngine.Random.Range(0, 12);
         int pos = 305 - 45 * ran;
-        go.transform.localPosition = new Vector3(685f, (float)pos, 0f);
+        go.transform.localPosition = new Vector3(685f, pos, 0f);
         Tween tw = go.transform.DOLocalMoveX(-686f - 100f, 15f, false);
         tw.SetEase(Ease.Linear);
-        tw.onComplete = delegate ()
+        tw.onComplete = () =>
         {
             OnBulletMoveComplete(go);
         };
@@ -62,24 +62,24 @@ public class BulletScreenWin : WinMonoBase
     {
         if (this.talkLeftList.Count > 0)
         {
-            this.talkLeftList = Enumerable.ToList<TALK_INFO>(Enumerable.OrderBy<TALK_INFO, uint>(this.talkLeftList, (TALK_INFO info) => info.time));
-            TALK_INFO tALK_INFO = this.talkLeftList[0];
-            this.talkLeftList.Remove(tALK_INFO);
-            this.SendBullet(tALK_INFO);
+            this.talkLeftList = this.talkLeftList.OrderBy(info => info.time).ToList();
+            TALK_INFO talk = this.talkLeftList[0];
+            this.talkLeftList.Remove(talk);
+            this.SendBullet(talk);
         }
     }
     public void SendBullet(TALK_INFO content)
     {
-        string content2 = content.name + "(lv" + content.lv + "):" + content.content;
+        string bulletText = content.name + "(lv" + content.lv + "):" + content.content;
         GameObject avaliableCell = this.GetAvaliableCell();
         if (avaliableCell != null)
         {
             avaliableCell.gameObject.SetActive(true);
-            Text component = avaliableCell.transform.Find("bg/Text").GetComponent<Text>();
-            component.text = content2;
-            int num = Helper.CalculateLengthOfText(content2, component);
-            Helper.SetRectTransformSize(avaliableCell.transform.Find("bg").GetComponent<RectTransform>(), new Vector2((float)(num + 70), 31f));
-            Debug.LogError("len == " + num);
+            Text bulletLabel = avaliableCell.transform.Find("bg/Text").GetComponent<Text>();
+            bulletLabel.text = bulletText;
+            int textWidth = Helper.CalculateLengthOfText(bulletText, bulletLabel);
+            Helper.SetRectTransformSize(avaliableCell.transform.Find("bg").GetComponent<RectTransform>(), new Vector2(textWidth + 70, 31f));
+            Debug.LogError("len == " + textWidth);
             this.MoveBullet(avaliableCell);
         }
         else
@@ -96,13 +96,13 @@ public class BulletScreenWin : WinMonoBase
         this.runRoot = this.root.Find("Container/Running").gameObject;
         for (int i = 0; i < 30; i++)
         {
-            GameObject gameObject = global::UnityEngine.Object.Instantiate<GameObject>(this.cellTemp);
-            gameObject.transform.name = "Cell" + i;
-            gameObject.transform.SetParent(this.poolRoot.transform);
-            gameObject.transform.localPosition = new Vector3(999f, 999f, 0f);
-            gameObject.transform.localScale = Vector3.one;
-            gameObject.gameObject.SetActive(false);
-            this.cellPools.Add(gameObject);
+            GameObject cell = UnityEngine.Object.Instantiate(this.cellTemp);
+            cell.transform.name = "Cell" + i;
+            cell.transform.SetParent(this.poolRoot.transform);
+            cell.transform.localPosition = new Vector3(999f, 999f, 0f);
+            cell.transform.localScale = Vector3.one;
+            cell.SetActive(false);
+            this.cellPools.Add(cell);
         }
     }
     //事件
