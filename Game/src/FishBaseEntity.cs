@@ -98,10 +98,7 @@ public class FishBaseEntity : BaseMono
 
 
 
-    public FishBaseEntity(World world)
-#if !UNITY_EDITOR
-					: base(world) 
-#endif
+    public FishBaseEntity(World world) : base(world)
     {
     }
 
@@ -110,7 +107,7 @@ public class FishBaseEntity : BaseMono
     {
         for (int i = runningTw.Count - 1; i >= 0; i--)
         {
-            TweenExtensions.Kill(runningTw[i]);
+            runningTw[i].Kill();
             runningTw[i] = null;
             runningTw.Remove(runningTw[i]);
         }
@@ -120,7 +117,7 @@ public class FishBaseEntity : BaseMono
     {
         for (int i = repeateTimerTw.Count - 1; i >= 0; i--)
         {
-            TweenExtensions.Kill(repeateTimerTw[i]);
+            repeateTimerTw[i].Kill();
             repeateTimerTw[i] = null;
             repeateTimerTw.Remove(repeateTimerTw[i]);
         }

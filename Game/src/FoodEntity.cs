@@ -20,10 +20,7 @@ public class FoodEntity : BaseMono
     public List<Transform> typeList = new List<Transform>();
 
 
-    public FoodEntity(World world)
-#if !UNITY_EDITOR
-					: base(world) 
-#endif
+    public FoodEntity(World world) : base(world)
     {
     }
 
@@ -41,7 +38,7 @@ public class FoodEntity : BaseMono
     {
         for (int i = runningTw.Count - 1; i >= 0; i--)
         {
-            TweenExtensions.Kill(runningTw[i]);
+            runningTw[i].Kill();
             runningTw[i] = null;
             runningTw.Remove(runningTw[i]);
         }

@@ -29,10 +29,7 @@ public class TransFishEntity : FishBaseEntity
     private float constSpeed = 0.25f;
 
 
-    public TransFishEntity(World world)
-#if !UNITY_EDITOR
-					: base(world) 
-#endif
+    public TransFishEntity(World world) : base(world)
     {
     }
 
@@ -146,7 +143,7 @@ public class TransFishEntity : FishBaseEntity
             Tweener runTw = transform.DOLocalMove(targetPos, 1.0f);
             runningTw.Add(runTw);
 
-            DOTweenModuleSprite.DOFade(render, 0, 2.5f).onComplete = OnFadeComplete;
+            render.DOFade(0, 2.5f).onComplete = OnFadeComplete;
         };
     }
 
@@ -201,8 +198,8 @@ public class TransFishEntity : FishBaseEntity
 
     public void PlayHungryAnimation()
     {
-        Color c; c.r = 0.95f; c.g = 0.89f; c.b = 0.6f; c.a = 1.0f;
-        Tweener tw1 = DOTweenModuleSprite.DOColor(render, c, 1.0f);
+        Color c = new Color(0.95f, 0.89f, 0.6f, 1.0f);
+        Tweener tw1 = render.DOColor(c, 1.0f);
         tw1.SetLoops(-1);
         tw1.SetEase(world.fishHungryAnimatonCurve);
         colorTws.Add(tw1);
@@ -221,7 +218,7 @@ public class TransFishEntity : FishBaseEntity
     {
         for (int i = colorTws.Count - 1; i >= 0; i--)
         {
-            TweenExtensions.Kill(colorTws[i]);
+            colorTws[i].Kill();
             colorTws.Remove(colorTws[i]);
         }
     }
