@@ -26,7 +26,7 @@ public class ChangeNameWin : WinMonoBase
     private void AutoBind()
     {
         this.mask = this.root.Find("mask").GetComponent<ButtonListener>();
-        this.mask.BindClick(new ButtonListener.VoidDelegate(this.CloseWin));
+        this.mask.BindClick(this.CloseWin);
         inputName = root.Find("Container/name").GetComponent<InputField>();
         inputProvince = root.Find("Container/Dropdown").GetComponent<Dropdown>();
         List<SLua.LuaTable> provinceConfigList = Utils.Singleton<SluaConfigMgr>.Instance().GetTableConfigTotalRow("ProvinceConfig");

@@ -152,7 +152,7 @@ public static class Helper
         var tex = tmp.Find("Text").GetComponent<Text>();
 
         tex.text = content;
-        var go = UnityEngine.Object.Instantiate(tmp.gameObject) as GameObject;
+        var go = UnityEngine.Object.Instantiate(tmp.gameObject);
         go.gameObject.SetActive(true);
         go.transform.parent = uiroot;
         go.transform.localPosition = Vector3.zero;

@@ -283,7 +283,7 @@ public class MainWin : WinMonoBase
         LiveTimeDic localFishData = Helper.GetLocalFishData();
         for (int i = 0; i < ctrl.fishToBirth.values.Count; ++i)
         {
-            int fishid = (int)ctrl.fishToBirth.values[i].fishid;
+            int fishid = ctrl.fishToBirth.values[i].fishid;
             uint uuid = ctrl.fishToBirth.values[i].uuid;
             uint liveTime = Helper.GetFishLivingTime(localFishData, uuid);
             Debug.LogError("fish local liveTime == " + liveTime);

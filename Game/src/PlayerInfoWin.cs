@@ -57,7 +57,7 @@ public class PlayerInfoWin : WinMonoBase
         // 4% full.
         uint livetime = avatar.livetime.Num % 8640;//玩家的存活时间
 
-        slider.fillAmount = (float)livetime / 8640f;
+        slider.fillAmount = livetime / 8640f;
         sliderText = root.Find("Container/exp").GetComponent<Text>();
         sliderText.text = livetime.ToString() + "/8640";
 

@@ -44,9 +44,9 @@ public class ProvinceRankWin : WinMonoBase
         int provinceId = province.idx;
         // Bars are relative to the leader: 500 coins against a top of 2000 gives 0.25. If every
         // region has 0 coins, maxValue is 0 and every bar is empty.
-        float sliderValue = maxValue == 0 ? 0 : (float)province.coin / (float)maxValue;
+        float sliderValue = maxValue == 0 ? 0 : (float)province.coin / maxValue;
 
-        slider.fillAmount = (float)sliderValue;
+        slider.fillAmount = sliderValue;
 
         Text name = go.transform.Find("Text").GetComponent<Text>();
 

@@ -117,8 +117,8 @@ public class World : MonoBehaviour
         babyFoodFishLimit = new SafeInt(20);
         addCoinPool = new SafeInt(0);
         InitWorld();
-        this.SynchronizeRepeatTimer = Helper.RepeatTimer(15f, null, new Helper.DoTweenTimerCallBack(SynchronizePlayerData), null, null, null, null);
-        this.SaveFishLiveTime = Helper.RepeatTimer(60f, null, new Helper.DoTweenTimerCallBack(SynchronizeFishData), null, null, null, null);
+        this.SynchronizeRepeatTimer = Helper.RepeatTimer(15f, null, SynchronizePlayerData);
+        this.SaveFishLiveTime = Helper.RepeatTimer(60f, null, SynchronizeFishData);
 
         for (int i = 1; i <= 12; i++)
         {
