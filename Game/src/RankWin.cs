@@ -154,19 +154,19 @@ public class RankWin : WinMonoBase
     public void OnShowCell(GameObject go, int i, int realIdx)
     {
         
-        KBEngine.RANKDATA data1 = tmpRankData.values[i];
+        KBEngine.RANKDATA data = tmpRankData.values[i];
         GameObject rankbg1 = go.transform.Find("rankbg1").gameObject;
         GameObject rankbg2 = go.transform.Find("rankbg2").gameObject;
         GameObject rankbg3 = go.transform.Find("rankbg3").gameObject;
         GameObject rankbg4 = go.transform.Find("rankbg4").gameObject;
         UnityEngine.UI.Text NormalRank = go.transform.Find("NormalRank").GetComponent<UnityEngine.UI.Text>();
         UnityEngine.UI.Image icon = go.transform.Find("head").GetComponent<UnityEngine.UI.Image>();
-        Sprite s = Resources.Load<Sprite>("headicon/" + data1.headId);
+        Sprite s = Resources.Load<Sprite>("headicon/" + data.headId);
         icon.sprite = s;
         // The absolute rank is built from a page size of 4. For example, page 3 with idx 2 gives
         // (3-1)*4+2 = 10. Ranks 1 to 3 get their own background, and everything else shows the
         // number.
-        int tmpidx = (tmpPage - 1) * 4 + data1.idx;
+        int tmpidx = (tmpPage - 1) * 4 + data.idx;
         if (tmpidx == 1)
         {
             rankbg1.gameObject.SetActive(true);
@@ -201,32 +201,32 @@ public class RankWin : WinMonoBase
             NormalRank.text = tmpidx.ToString();
         }
 
-        go.transform.Find("name").GetComponent<UnityEngine.UI.Text>().text = data1.name;
-        UnityEngine.UI.Text length2 = go.transform.Find("value").GetComponent<UnityEngine.UI.Text>();
-        GameObject coin2 = go.transform.Find("coin").gameObject;
-        GameObject dimond2 = go.transform.Find("dimond").gameObject;
-        GameObject lv2 = go.transform.Find("Lv").gameObject;
+        go.transform.Find("name").GetComponent<UnityEngine.UI.Text>().text = data.name;
+        UnityEngine.UI.Text valueText = go.transform.Find("value").GetComponent<UnityEngine.UI.Text>();
+        GameObject coinIcon = go.transform.Find("coin").gameObject;
+        GameObject dimondIcon = go.transform.Find("dimond").gameObject;
+        GameObject lvIcon = go.transform.Find("Lv").gameObject;
         // If tmpType is not 1, 2 or 3, the cell keeps whatever value icons and text it had before.
         if (tmpType == 1)
         {
-            coin2.gameObject.SetActive(true);
-            dimond2.gameObject.SetActive(false);
-            lv2.gameObject.SetActive(false);
-            length2.text = data1.coin.ToString();
+            coinIcon.gameObject.SetActive(true);
+            dimondIcon.gameObject.SetActive(false);
+            lvIcon.gameObject.SetActive(false);
+            valueText.text = data.coin.ToString();
         }
         else if (tmpType == 2)
         {
-            coin2.gameObject.SetActive(false);
-            dimond2.gameObject.SetActive(true);
-            lv2.gameObject.SetActive(false);
-            length2.text = data1.dimond.ToString();
+            coinIcon.gameObject.SetActive(false);
+            dimondIcon.gameObject.SetActive(true);
+            lvIcon.gameObject.SetActive(false);
+            valueText.text = data.dimond.ToString();
         }
         else if (tmpType == 3)
         {
-            coin2.gameObject.SetActive(false);
-            dimond2.gameObject.SetActive(false);
-            lv2.gameObject.SetActive(true);
-            length2.text = data1.level.ToString();
+            coinIcon.gameObject.SetActive(false);
+            dimondIcon.gameObject.SetActive(false);
+            lvIcon.gameObject.SetActive(true);
+            valueText.text = data.level.ToString();
         }
     }
 

@@ -40,24 +40,24 @@ public class SettingWin : WinMonoBase
     {
         // The current state is read from the check mark rather than from a stored value, so the
         // mark and BgmMgr have to stay in step.
-        bool flag = go.transform.Find("check").gameObject.activeSelf;
+        bool isOn = go.transform.Find("check").gameObject.activeSelf;
 
-        Utils.Singleton<BgmMgr>.Instance().SetBgmOnOff(!flag);
-        go.transform.Find("check").gameObject.SetActive(!flag);
+        Utils.Singleton<BgmMgr>.Instance().SetBgmOnOff(!isOn);
+        go.transform.Find("check").gameObject.SetActive(!isOn);
     }
     private void OnClickSoundsMusic(GameObject go, int i, string s)
     {
-        bool flag = go.transform.Find("check").gameObject.activeSelf;
+        bool isOn = go.transform.Find("check").gameObject.activeSelf;
 
-        Utils.Singleton<BgmMgr>.Instance().SetSoundEffectOnOff(!flag);
-        go.transform.Find("check").gameObject.SetActive(!flag);
+        Utils.Singleton<BgmMgr>.Instance().SetSoundEffectOnOff(!isOn);
+        go.transform.Find("check").gameObject.SetActive(!isOn);
     }
     private void OnClickBulletMusic(GameObject go, int i, string s)
     {
-        bool flag = go.transform.Find("check").gameObject.activeSelf;
+        bool isOn = go.transform.Find("check").gameObject.activeSelf;
 
-        Utils.Singleton<BgmMgr>.Instance().SetBulletOnOff(!flag);
-        go.transform.Find("check").gameObject.SetActive(!flag);
+        Utils.Singleton<BgmMgr>.Instance().SetBulletOnOff(!isOn);
+        go.transform.Find("check").gameObject.SetActive(!isOn);
     }
     #endregion//按钮事件
     #region private Funs
