@@ -57,10 +57,10 @@ public class BirthFishPetEntity : PetBaseEntity
 
     public void InitConfigData()
     {
-        string secrch1Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("BirthPetPropConfig", Id.ToString(), "base_producetime");
-        string secrch2Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("BirthPetPropConfig", Id.ToString(), "grow_producetime");
-        var base_time = int.Parse(secrch1Str);
-        var grow_time = int.Parse(secrch2Str);
+        string produceTime1Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("BirthPetPropConfig", Id.ToString(), "base_producetime");
+        string produceTime2Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("BirthPetPropConfig", Id.ToString(), "grow_producetime");
+        var base_time = int.Parse(produceTime1Str);
+        var grow_time = int.Parse(produceTime2Str);
         // The interval shrinks as the level rises: base 30, grow 2 at level 5 gives 20. Large
         // levels can bring it to zero or below.
         produceTime.Num = base_time - grow_time * curLevel.Num;

@@ -58,10 +58,10 @@ public class CreateFoodPetEntity : PetBaseEntity
 
     public void InitConfigData()
     {
-        string secrch1Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("CreateFoodPetPropConfig", Id.ToString(), "base_producetime");
-        string secrch2Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("CreateFoodPetPropConfig", Id.ToString(), "grow_producetime");
-        var base_time = int.Parse(secrch1Str);
-        var grow_time = int.Parse(secrch2Str);
+        string produceTime1Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("CreateFoodPetPropConfig", Id.ToString(), "base_producetime");
+        string produceTime2Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("CreateFoodPetPropConfig", Id.ToString(), "grow_producetime");
+        var base_time = int.Parse(produceTime1Str);
+        var grow_time = int.Parse(produceTime2Str);
 
         string foodIdxStr = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("CreateFoodPetPropConfig", Id.ToString(), "foodidx");
         // foodidx picks which food level is dropped and does not depend on the pet level.

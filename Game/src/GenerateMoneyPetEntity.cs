@@ -57,10 +57,10 @@ public class GenerateMoneyPetEntity : PetBaseEntity
         // Coin value rises linearly: base 10, grow 5 at level 2 gives 20.
         coinAmount.Num = base_coin + grow_coin * curLevel.Num;
 
-        string secrch1Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("CreateMoneyPetPropConfig", Id.ToString(), "base_producetime");
-        string secrch2Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("CreateMoneyPetPropConfig", Id.ToString(), "grow_producetime");
-        var base_time = int.Parse(secrch1Str);
-        var grow_time = int.Parse(secrch2Str);
+        string produceTime1Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("CreateMoneyPetPropConfig", Id.ToString(), "base_producetime");
+        string produceTime2Str = (string)Singleton<SluaConfigMgr>.Instance().GetLuaTableValue("CreateMoneyPetPropConfig", Id.ToString(), "grow_producetime");
+        var base_time = int.Parse(produceTime1Str);
+        var grow_time = int.Parse(produceTime2Str);
         // Interval falls linearly with level, the same formula as the other producer pets.
         produceTime.Num = base_time - grow_time * curLevel.Num;
     }

@@ -65,18 +65,18 @@ public class GoldFishEntity : FishBaseEntity
         string baseTime = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "base_time");
         string growTime = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "grow_time");
         // int.Parse throws if the config cell is missing or not an integer.
-        int floatBaseTime = int.Parse(baseTime);
-        int floatGrowTime = int.Parse(growTime);
-        this.level1Exp.Num = floatBaseTime + floatGrowTime;
-        this.level2Exp.Num = floatBaseTime + floatGrowTime * 8;
-        this.level3Exp.Num = floatBaseTime + floatGrowTime * 27;
-        this.level4Exp.Num = floatBaseTime + floatGrowTime * 64;
-        this.level5Exp.Num = floatBaseTime + floatGrowTime * 125;
-        this.level6Exp.Num = floatBaseTime + floatGrowTime * 216;
-        this.level7Exp.Num = floatBaseTime + floatGrowTime * 343;
-        this.level8Exp.Num = floatBaseTime + floatGrowTime * 512;
-        this.level9Exp.Num = floatBaseTime + floatGrowTime * 729;
-        this.level10Exp.Num = floatBaseTime + floatGrowTime * 1000;
+        int baseTimeValue = int.Parse(baseTime);
+        int growTimeValue = int.Parse(growTime);
+        this.level1Exp.Num = baseTimeValue + growTimeValue;
+        this.level2Exp.Num = baseTimeValue + growTimeValue * 8;
+        this.level3Exp.Num = baseTimeValue + growTimeValue * 27;
+        this.level4Exp.Num = baseTimeValue + growTimeValue * 64;
+        this.level5Exp.Num = baseTimeValue + growTimeValue * 125;
+        this.level6Exp.Num = baseTimeValue + growTimeValue * 216;
+        this.level7Exp.Num = baseTimeValue + growTimeValue * 343;
+        this.level8Exp.Num = baseTimeValue + growTimeValue * 512;
+        this.level9Exp.Num = baseTimeValue + growTimeValue * 729;
+        this.level10Exp.Num = baseTimeValue + growTimeValue * 1000;
         InitLevel();
     }
 
@@ -88,32 +88,32 @@ public class GoldFishEntity : FishBaseEntity
     {
         string baseHp = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "base_hp");
         string growHp = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "grow_hp");
-        int floatBaseHp = int.Parse(baseHp);
-        int floatGrowHp = int.Parse(growHp);
-        this.fullHealth.Num = floatBaseHp + floatGrowHp * this.curLevel.Num;
+        int baseHpValue = int.Parse(baseHp);
+        int growHpValue = int.Parse(growHp);
+        this.fullHealth.Num = baseHpValue + growHpValue * this.curLevel.Num;
         this.curHealth.Num = this.fullHealth.Num;
         string baseCoin = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "base_coin");
         string growCoin = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "grow_coin");
-        int floatBaseCoin = int.Parse(baseCoin);
-        int floatGrowCoin = int.Parse(growCoin);
-        this.coinAmount.Num = floatBaseCoin + floatGrowCoin * this.curLevel.Num;
+        int baseCoinValue = int.Parse(baseCoin);
+        int growCoinValue = int.Parse(growCoin);
+        this.coinAmount.Num = baseCoinValue + growCoinValue * this.curLevel.Num;
         string baseProduceTime = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "base_producetime");
         string growProduceTime = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "grow_producetime");
-        int floatBaseProduceTime = int.Parse(baseProduceTime);
-        int floatGrowProduceTime = int.Parse(growProduceTime);
+        int baseProduceTimeValue = int.Parse(baseProduceTime);
+        int growProduceTimeValue = int.Parse(growProduceTime);
         // Produce time shrinks with level; with base 10, grow 1 and level 12 the result is
         // negative, so the config must keep base > grow * maxLevel.
-        this.produceTime.Num = floatBaseProduceTime - floatGrowProduceTime * this.curLevel.Num;
+        this.produceTime.Num = baseProduceTimeValue - growProduceTimeValue * this.curLevel.Num;
         string baseCost = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "base_cost");
         string growCost = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "grow_cost");
-        int floatBaseCost = int.Parse(baseCost);
-        int floatGrowCost = int.Parse(growCost);
-        this.costHealth.Num = floatBaseCost + floatGrowCost * this.curLevel.Num;
+        int baseCostValue = int.Parse(baseCost);
+        int growCostValue = int.Parse(growCost);
+        this.costHealth.Num = baseCostValue + growCostValue * this.curLevel.Num;
         string baseMeatHealth = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "base_meatAddHealth");
         string growMeatHealth = (String)SluaConfigMgr.Instance().GetLuaTableValue("GoldFishPropConfig", this.Id.ToString(), "grow_meatAddHealth");
-        int floatBaseMeatHealth = int.Parse(baseMeatHealth);
-        int floatGrowMeatHealth = int.Parse(growMeatHealth);
-        this.meatAddHealth.Num = floatBaseMeatHealth + floatGrowMeatHealth * this.curLevel.Num;
+        int baseMeatHealthValue = int.Parse(baseMeatHealth);
+        int growMeatHealthValue = int.Parse(growMeatHealth);
+        this.meatAddHealth.Num = baseMeatHealthValue + growMeatHealthValue * this.curLevel.Num;
     }
 
     /// <summary>
@@ -179,9 +179,9 @@ public class GoldFishEntity : FishBaseEntity
             Vector3 target = new Vector3(transform.position.x, transform.position.y + 0.2f, 0);
             var move = transform.DOLocalMove(target, 1f);
             runningTw.Add(move);
-            var fade_2 = render.DOFade(0f, 2.5f);
-            runningTw.Add(fade_2);
-            fade_2.onComplete = OnFadeComplete;
+            var fade = render.DOFade(0f, 2.5f);
+            runningTw.Add(fade);
+            fade.onComplete = OnFadeComplete;
         };
     }
 
